@@ -1,0 +1,59 @@
+#!/usr/bin/env bash
+# FPMS：安装、构建、启动和测试（用法见 README.md）
+set -e
+cd "$(dirname "$0")"
+GEN=$PWD
+export MONO_IOMAP=all
+SHUJUKU_DUANKOU=14330
+
+AnZhuang() {
+	if ! command -v mono mcs resgen fastcgi-mono-server4 nginx xvfb-run >/dev/null; then
+		apt-get update -q
+		DEBIAN_FRONTEND=noninteractive apt-get install -y -q mono-complete mono-fastcgi-server4 nginx xvfb
+	fi
+}
+
+GouJian() {
+	dotnet build FPMS.slnx -nologo -v q
+}
+
+# 在没有桌面的机器上，窗体程序在 Xvfb 里运行
+ZhuoMian() {
+	if [ -n "$DISPLAY" ]; then "$@"; else xvfb-run -a -s "-screen 0 1024x768x24" "$@"; fi
+}
+
+DengDai() {
+	for i in $(seq 1 60); do
+		if curl -s -o /dev/null -m 5 "$1"; then return 0; fi
+		sleep 1
+	done
+	echo "没有等到 $1" >&2; return 1
+}
+
+QiDongFuWu() {
+	(cd 001_Pritatia && exec fastcgi-mono-server4 /applications=/:. /socket=tcp:127.0.0.1:9071) &
+	(cd 001_Pritatia && exec nginx -p "$GEN/001_Pritatia/" -c nginx.conf) &
+	DengDai "http://127.0.0.1:8071/XianFuWu.asmx?wsdl"
+}
+
+case "$1" in
+	install) AnZhuang ;;
+	build) GouJian ;;
+	shujuku) exec dotnet stubs/SqlServer/bin/SqlServer.dll $SHUJUKU_DUANKOU "${2:-$GEN/fpms.db}" ;;
+	fuwu) QiDongFuWu; wait ;;
+	xian) cd 002_Pritatia/bin && ZhuoMian mono FPMS_Xian.exe ;;
+	xiang) cd 003_Pritatia/bin && ZhuoMian mono FPMS_Xiang.exe ;;
+	test)
+		AnZhuang
+		GouJian
+		trap 'kill $(jobs -p) 2>/dev/null; pkill -f "fastcgi-mono-server4.exe /applications=/:." 2>/dev/null; true' EXIT
+		QiDongFuWu
+		cd tests/bin
+		set +e
+		ZhuoMian mono xunit.console.exe FPMS.Tests.dll -appdomains denied -noshadow -parallel none | tee /tmp/fpms-test.log
+		jieguo=${PIPESTATUS[0]}
+		grep -o 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*, Skipped: [0-9]*' /tmp/fpms-test.log | tail -1 \
+			| awk -F'[:,] *' '{ printf "%d passed, %d failed\n", $2-$4-$6-$8, $4+$6 }'
+		exit $jieguo ;;
+	*) echo "用法: $0 install|build|shujuku|fuwu|xian|xiang|test" >&2; exit 2 ;;
+esac
