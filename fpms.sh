@@ -30,6 +30,15 @@ DengDai() {
 	echo "没有等到 $1" >&2; return 1
 }
 
+QiDongShuJuKu() {
+	dotnet stubs/SqlServer/bin/SqlServer.dll $SHUJUKU_DUANKOU "$1" 001_Pritatia/ShuJuKu/FPMS.sql &
+	for i in $(seq 1 60); do
+		if (exec 3<>/dev/tcp/127.0.0.1/$SHUJUKU_DUANKOU) 2>/dev/null; then return 0; fi
+		sleep 1
+	done
+	echo "SQL Server 替身没有启动" >&2; return 1
+}
+
 QiDongFuWu() {
 	(cd 001_Pritatia && exec fastcgi-mono-server4 /applications=/:. /socket=tcp:127.0.0.1:9071) &
 	(cd 001_Pritatia && exec nginx -p "$GEN/001_Pritatia/" -c nginx.conf) &
@@ -39,7 +48,7 @@ QiDongFuWu() {
 case "$1" in
 	install) AnZhuang ;;
 	build) GouJian ;;
-	shujuku) exec dotnet stubs/SqlServer/bin/SqlServer.dll $SHUJUKU_DUANKOU "${2:-$GEN/fpms.db}" ;;
+	shujuku) QiDongShuJuKu "${2:-$GEN/fpms.db}"; wait ;;
 	fuwu) QiDongFuWu; wait ;;
 	xian) cd 002_Pritatia/bin && ZhuoMian mono FPMS_Xian.exe ;;
 	xiang) cd 003_Pritatia/bin && ZhuoMian mono FPMS_Xiang.exe ;;
@@ -47,6 +56,8 @@ case "$1" in
 		AnZhuang
 		GouJian
 		trap 'kill $(jobs -p) 2>/dev/null; pkill -f "fastcgi-mono-server4.exe /applications=/:." 2>/dev/null; true' EXIT
+		CESHI=$(mktemp -d)
+		QiDongShuJuKu "$CESHI/fpms.db"
 		QiDongFuWu
 		cd tests/bin
 		set +e
