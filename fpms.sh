@@ -30,7 +30,12 @@ DengDai() {
 	echo "没有等到 $1" >&2; return 1
 }
 
+KongXian() {
+	if (exec 3<>/dev/tcp/127.0.0.1/$1) 2>/dev/null; then echo "127.0.0.1:$1 已经有程序在用" >&2; exit 1; fi
+}
+
 QiDongShuJuKu() {
+	KongXian $SHUJUKU_DUANKOU
 	dotnet stubs/SqlServer/bin/SqlServer.dll $SHUJUKU_DUANKOU "$1" 001_Pritatia/ShuJuKu/FPMS.sql &
 	for i in $(seq 1 60); do
 		if (exec 3<>/dev/tcp/127.0.0.1/$SHUJUKU_DUANKOU) 2>/dev/null; then return 0; fi
@@ -40,6 +45,7 @@ QiDongShuJuKu() {
 }
 
 QiDongFuWu() {
+	KongXian 9071; KongXian 8071
 	(cd 001_Pritatia && exec fastcgi-mono-server4 /applications=/:. /socket=tcp:127.0.0.1:9071) &
 	(cd 001_Pritatia && exec nginx -p "$GEN/001_Pritatia/" -c nginx.conf) &
 	DengDai "http://127.0.0.1:8071/XianFuWu.asmx?wsdl"
