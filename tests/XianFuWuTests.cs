@@ -46,7 +46,7 @@ namespace Pritatia.FPMS.Tests
 		{
 			DataSet zhuangTai = fuWu.HuoDeZhuangTai();
 			Assert.NotNull(zhuangTai);
-			Assert.Equal(0, zhuangTai.Tables.Count);
+			Assert.Empty(zhuangTai.Tables);
 		}
 
 		[Fact]
@@ -117,7 +117,7 @@ namespace Pritatia.FPMS.Tests
 		{
 			clsShuJuKuFangWen shuJuKu = clsShuJuKuFangWen.Instance;
 			shuJuKu.ZhiXingGengXin(new ArrayList(new string[] { "DELETE FROM Biao_XinXiDian", "DELETE FROM Biao_XuQiuFenLei" }), true);
-			Assert.Equal(0, fuWu.HuoDeJiBenShuJu().Tables.Count);
+			Assert.Empty(fuWu.HuoDeJiBenShuJu().Tables);
 
 			shuJuKu.ZhiXingGengXin(new ArrayList(new string[] {
 				"INSERT INTO Biao_XinXiDian (XinXiDianBianHao, XinXiDianXiJie) VALUES ('X01', '东村')",

@@ -511,7 +511,7 @@ public PeiZhiWeiHuForm(clsXianKongZhi KongZhi,Hashtable ShuJu)
 			{
 				this.TB_ShuJuZuMing.Text="反馈组";
 			}
-			this.CB_KongJianLeiXing.Text=HuoDeShuJu(ShuJu,shujuzuKJLXZFC);
+			this.TB_ShuJuZuLeiXing.Text=HuoDeShuJu(ShuJu,shujuzuKJLXZFC);
 			string ZhiDu=HuoDeShuJu(ShuJu,zhiduZFC);
 			if(ZhiDu.Equals("Y"))
 			{
@@ -558,7 +558,7 @@ public PeiZhiWeiHuForm(clsXianKongZhi KongZhi,Hashtable ShuJu)
 			try
 			{
 				kongZhi.ShuJuWeiHu(jibenShuJuJian,"SHUJU_XIUGAI",idZFC,GouZaoShuJu());
-				this.Dispose();
+				this.Close();
 			}
 			catch(Exception ex)
 			{

@@ -215,13 +215,13 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			try
 			{
 				kongZhi.ShuJuWeiHu(jibenShuJuJian,"SHUJU_XIUGAI",bianhaoZFC,GouZaoShuJu());	// 数据修改模式
-				this.Dispose();
+				this.Close();
 			}
 			catch(Exception ee)
 			{
 				clsRiZhiChuLi.JiLuRiZhi(ee.Message);
 				if(DialogResult.No == MessageBox.Show(this, "出现错误，你是否继续操作！参考日志，获得该错误的详细信息","提示信息" ,MessageBoxButtons.YesNo))
-					this.Dispose();
+					this.Close();
 			}
 		}
 
@@ -245,13 +245,13 @@ namespace Pritatia.FPMS.Xian.ShiTu
 				{
 					kongZhi.ShuJuWeiHu(jibenShuJuJian,"SHUJU_SHANCHU",bianhaoZFC,GouZaoShuJu());	// 数据删除模式
 				}
-				this.Dispose();
+				this.Close();
 			}
 			catch(Exception ee)
 			{
 				clsRiZhiChuLi.JiLuRiZhi(ee.Message);
 				if(DialogResult.Yes != MessageBox.Show(this, "出现错误，你是否继续操作！参考日志，获得该错误的详细信息","提示信息" ,MessageBoxButtons.YesNo))
-					this.Dispose();
+					this.Close();
 			}
 		}
 
@@ -260,7 +260,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 		/// </summary>
 		private void BT_QuXiao_Click(object sender, System.EventArgs e)
 		{
-			this.Dispose();
+			this.Close();
 		}
 		#endregion
 
