@@ -347,6 +347,11 @@ namespace Pritatia.FPMS.Xiang.KongZhi
 			}
 		}
 
+		public DataSet ChuangJianShuJuJi()																			////需求录入的数据集
+		{
+			return shujuGuanLi.ChuangJianShuJuJi();
+		}
+
 		public bool ShiFouXuYaoXiaZai()																				////是否需要下载
 		{
 			return shujuGuanLi.ShiFouXuYaoXiaZai();
