@@ -322,6 +322,10 @@ namespace Pritatia.FPMS.Xiang.ShuJu
                     XinXuQiu = new DataSet() ;
                     xinXuQiu.TableName = "XuQiu" ;
                     XinXuQiu.Merge(xinXuQiu);
+
+                    DataColumn bianhao = new DataColumn("BianHao");
+                    bianhao.DefaultValue = "-1";
+                    XinXuQiu.Tables["XuQiu"].Columns.Add(bianhao);
                 
                 }
                 else
