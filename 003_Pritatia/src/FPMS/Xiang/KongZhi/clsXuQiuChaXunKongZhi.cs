@@ -160,10 +160,10 @@ namespace Pritatia.FPMS.Xiang.KongZhi
 		{
 			XmlDocument	doc						= new XmlDocument();
 			doc.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
-			string baseDir						= doc.SelectSingleNode("configuration/appUpdater/UpdaterConfiguration/application/client/baseDir").InnerText;
+			string baseDir						= Path.GetFullPath(doc.SelectSingleNode("configuration/appUpdater/UpdaterConfiguration/application/client/baseDir").InnerText);
 			string filename						= Path.Combine(baseDir, "AppStart.exe");
 			ProcessStartInfo info					= new ProcessStartInfo(filename);
-			info.WorkingDirectory					= Path.Combine(filename, server.AvailableVersion);
+			info.WorkingDirectory					= Path.Combine(baseDir, server.AvailableVersion);
 			Process.Start(info);
 			this.XiaoHui();
 			Environment.Exit(0);
