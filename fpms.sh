@@ -22,33 +22,34 @@ ZhuoMian() {
 	if [ -n "$DISPLAY" ]; then "$@"; else xvfb-run -a -s "-screen 0 1024x768x24" "$@"; fi
 }
 
+# 等到命令成功（最多 60 秒）
 DengDai() {
 	for i in $(seq 1 60); do
-		if curl -s -o /dev/null -m 5 "$1"; then return 0; fi
+		if "$@"; then return 0; fi
 		sleep 1
 	done
-	echo "没有等到 $1" >&2; return 1
+	echo "没有等到：$*" >&2; return 1
+}
+
+ZaiTing() {
+	(exec 3<>/dev/tcp/127.0.0.1/$1) 2>/dev/null
 }
 
 KongXian() {
-	if (exec 3<>/dev/tcp/127.0.0.1/$1) 2>/dev/null; then echo "127.0.0.1:$1 已经有程序在用" >&2; exit 1; fi
+	if ZaiTing $1; then echo "127.0.0.1:$1 已经有程序在用" >&2; exit 1; fi
 }
 
 QiDongShuJuKu() {
 	KongXian $SHUJUKU_DUANKOU
 	dotnet stubs/SqlServer/bin/SqlServer.dll $SHUJUKU_DUANKOU "$1" 001_Pritatia/ShuJuKu/FPMS.sql &
-	for i in $(seq 1 60); do
-		if (exec 3<>/dev/tcp/127.0.0.1/$SHUJUKU_DUANKOU) 2>/dev/null; then return 0; fi
-		sleep 1
-	done
-	echo "SQL Server 替身没有启动" >&2; return 1
+	DengDai ZaiTing $SHUJUKU_DUANKOU
 }
 
 QiDongFuWu() {
 	KongXian 9071; KongXian 8071
 	(cd 001_Pritatia && exec fastcgi-mono-server4 /applications=/:. /socket=tcp:127.0.0.1:9071) &
 	(cd 001_Pritatia && exec nginx -p "$GEN/001_Pritatia/" -c nginx.conf) &
-	DengDai "http://127.0.0.1:8071/XianFuWu.asmx?wsdl"
+	DengDai curl -s -o /dev/null -m 5 "http://127.0.0.1:8071/XianFuWu.asmx?wsdl"
 }
 
 case "$1" in

@@ -15,10 +15,10 @@ namespace Pritatia.FPMS.Tests
 		private clsXianFuWu fuWu = new clsXianFuWu();
 
 		// 像乡级系统那样：配置表 PeiZhi 加上按数据项建的 ShuJu 表
-		private DataSet XuQiuShuJu(params string[] XiangHeZhi)
+		internal static DataSet XuQiuShuJu(params string[] XiangHeZhi)
 		{
 			DataSet shuJu = new DataSet();
-			DataTable peiZhi = fuWu.HuoDePeiZhi().Tables["PeiZhi"].Copy();
+			DataTable peiZhi = new clsXianFuWu().HuoDePeiZhi().Tables["PeiZhi"].Copy();
 			shuJu.Tables.Add(peiZhi);
 			DataTable biao = shuJu.Tables.Add("ShuJu");
 			foreach (DataRow hang in peiZhi.Rows)
@@ -34,9 +34,16 @@ namespace Pritatia.FPMS.Tests
 			return shuJu;
 		}
 
+		// 网络服务上这个提出人的需求
+		internal static DataRow[] FuWuXuQiu(string TiChuRen)
+		{
+			DataSet xuQiu = new clsXianFuWu().XuQiuChaXun();
+			return xuQiu.Tables.Count == 0 ? new DataRow[0] : xuQiu.Tables["XuQiu"].Select("TiChuRen='" + TiChuRen + "'");
+		}
+
 		private DataRow ChaXun(string TiChuRen)
 		{
-			DataRow[] hang = fuWu.XuQiuChaXun().Tables["XuQiu"].Select("TiChuRen='" + TiChuRen + "'");
+			DataRow[] hang = FuWuXuQiu(TiChuRen);
 			Assert.Single(hang);
 			return hang[0];
 		}

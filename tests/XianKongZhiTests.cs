@@ -48,17 +48,7 @@ namespace Pritatia.FPMS.Tests
 
 		private string XinXuQiu(string TiChuRen)
 		{
-			clsXianFuWu fuWu = new clsXianFuWu();
-			DataSet shuJu = new DataSet();
-			shuJu.Tables.Add(fuWu.HuoDePeiZhi().Tables["PeiZhi"].Copy());
-			DataTable biao = shuJu.Tables.Add("ShuJu");
-			foreach (DataRow xiang in shuJu.Tables["PeiZhi"].Rows)
-			{
-				biao.Columns.Add(xiang["ShuJuXiangKJM"].ToString());
-			}
-			biao.Rows.Add(biao.NewRow());
-			biao.Rows[0]["TiChuRen"] = TiChuRen;
-			fuWu.XuQiuTiJiao(shuJu);
+			new clsXianFuWu().XuQiuTiJiao(XianFuWuTests.XuQiuShuJu("TiChuRen", TiChuRen));
 			return TiChuRen;
 		}
 

@@ -75,12 +75,6 @@ namespace Pritatia.FPMS.Tests
 			return false;
 		}
 
-		public static DataRow[] FuWuXuQiu(string TiChuRen)
-		{
-			DataSet xuQiu = new clsXianFuWu().XuQiuChaXun();
-			return xuQiu.Tables.Count == 0 ? new DataRow[0] : xuQiu.Tables["XuQiu"].Select("TiChuRen='" + TiChuRen + "'");
-		}
-
 		public DataRow[] BenDiXuQiu(string TiChuRen)
 		{
 			DataSet xuQiu = KongZhi.HuoDeShuJu("XUQIUJIHE");
@@ -120,7 +114,7 @@ namespace Pritatia.FPMS.Tests
 		public void QiDong_XianShiBaoCunDeXuQiu_BianHaoFuYiDeChongXinFaSong()
 		{
 			Assert.NotEmpty(guJia.BenDiXuQiu(guJia.ChongFaRen));
-			Assert.True(XiangGuJia.DengDai(() => XiangGuJia.FuWuXuQiu(guJia.ChongFaRen).Length == 1));
+			Assert.True(XiangGuJia.DengDai(() => XianFuWuTests.FuWuXuQiu(guJia.ChongFaRen).Length == 1));
 		}
 
 		[Fact]
@@ -128,16 +122,16 @@ namespace Pritatia.FPMS.Tests
 		{
 			string ren = guJia.LuRu("2026-12-05");
 			Assert.Equal("-1", guJia.BenDiXuQiu(ren)[0]["BianHao"]);
-			Assert.True(XiangGuJia.DengDai(() => XiangGuJia.FuWuXuQiu(ren).Length == 1));
-			Assert.Equal("X01", XiangGuJia.FuWuXuQiu(ren)[0]["XinXiDianBianHao"]);
+			Assert.True(XiangGuJia.DengDai(() => XianFuWuTests.FuWuXuQiu(ren).Length == 1));
+			Assert.Equal("X01", XianFuWuTests.FuWuXuQiu(ren)[0]["XinXiDianBianHao"]);
 		}
 
 		[Fact]
 		public void ShuaXin_XianShiXianJiDeDaFu_XieRuShuJuWenJian()
 		{
 			string ren = guJia.LuRu("2026-12-06");
-			Assert.True(XiangGuJia.DengDai(() => XiangGuJia.FuWuXuQiu(ren).Length == 1));
-			new Pritatia.FPMS.Web.XianFuWu.XianFuWu().XuQiuFanKui(new ArrayList(new object[] { XiangGuJia.FuWuXuQiu(ren)[0]["BianHao"].ToString(), "县计生委", "2026-12-18 09:00:00", "已安排" }));
+			Assert.True(XiangGuJia.DengDai(() => XianFuWuTests.FuWuXuQiu(ren).Length == 1));
+			new Pritatia.FPMS.Web.XianFuWu.XianFuWu().XuQiuFanKui(new ArrayList(new object[] { XianFuWuTests.FuWuXuQiu(ren)[0]["BianHao"].ToString(), "县计生委", "2026-12-18 09:00:00", "已安排" }));
 
 			guJia.KongZhi.ShuJuChaXun();
 			Assert.True(XiangGuJia.DengDai(() => guJia.BenDiXuQiu(ren).Length == 1 && guJia.BenDiXuQiu(ren)[0]["DaFuRen"].Equals("县计生委")));
@@ -161,11 +155,11 @@ namespace Pritatia.FPMS.Tests
 			guJia.KongZhi.QiangZhiLiXian();
 			string ren = guJia.LuRu("2026-12-07");
 			Thread.Sleep(1500);
-			Assert.Empty(XiangGuJia.FuWuXuQiu(ren));
+			Assert.Empty(XianFuWuTests.FuWuXuQiu(ren));
 			Assert.NotEmpty(guJia.BenDiXuQiu(ren));
 
 			guJia.KongZhi.QiangZhiShangXian();
-			Assert.True(XiangGuJia.DengDai(() => XiangGuJia.FuWuXuQiu(ren).Length == 1));
+			Assert.True(XiangGuJia.DengDai(() => XianFuWuTests.FuWuXuQiu(ren).Length == 1));
 		}
 
 		[Fact]

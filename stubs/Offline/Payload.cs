@@ -2,9 +2,7 @@
 using System;
 using System.Collections;
 using System.Data;
-using System.IO;
 using System.Reflection;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 
 namespace Microsoft.ApplicationBlocks.SmartClient.Offline
@@ -90,16 +88,6 @@ namespace Microsoft.ApplicationBlocks.SmartClient.Offline
 			if (shuJu != null)
 			{
 				requestData = shuJu.Copy();
-			}
-			else if (requestData != null && requestData.GetType().IsSerializable)
-			{
-				BinaryFormatter geShi = new BinaryFormatter();
-				using (MemoryStream liu = new MemoryStream())
-				{
-					geShi.Serialize(liu, requestData);
-					liu.Position = 0;
-					requestData = geShi.Deserialize(liu);
-				}
 			}
 		}
 	}

@@ -70,6 +70,19 @@ namespace Pritatia.FPMS.Stubs.SqlServer
 		}
 
 		/// <summary>
+		/// 一批 T-SQL 分开、改写成要依次执行的 SQLite 语句
+		/// </summary>
+		public static List<string> ZhuanHuanPi(string Sql)
+		{
+			List<string> jieGuo = new List<string>();
+			foreach (string yuJu in FenGe(Sql))
+			{
+				jieGuo.AddRange(ZhuanHuan(yuJu));
+			}
+			return jieGuo;
+		}
+
+		/// <summary>
 		/// 一条 T-SQL 语句改写成一条或几条 SQLite 语句
 		/// </summary>
 		public static List<string> ZhuanHuan(string YuJu)

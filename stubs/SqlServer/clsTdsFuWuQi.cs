@@ -42,12 +42,9 @@ namespace Pritatia.FPMS.Stubs.SqlServer
 				new SqliteCommand("PRAGMA journal_mode=WAL", lianJie).ExecuteNonQuery();
 				if (xinKu && args.Length > 2)
 				{
-					foreach (string yuJu in clsTSql.FenGe(File.ReadAllText(args[2])))
+					foreach (string yuJu in clsTSql.ZhuanHuanPi(File.ReadAllText(args[2])))
 					{
-						foreach (string sqlite in clsTSql.ZhuanHuan(yuJu))
-						{
-							new SqliteCommand(sqlite, lianJie).ExecuteNonQuery();
-						}
+						new SqliteCommand(yuJu, lianJie).ExecuteNonQuery();
 					}
 				}
 			}
@@ -276,11 +273,7 @@ namespace Pritatia.FPMS.Stubs.SqlServer
 
 		private void ZhiXingPi(SqliteConnection LianJie, string Sql, MemoryStream HuiDa)
 		{
-			List<string> yuJuZu = new List<string>();
-			foreach (string yuJu in clsTSql.FenGe(Sql))
-			{
-				yuJuZu.AddRange(clsTSql.ZhuanHuan(yuJu));
-			}
+			List<string> yuJuZu = clsTSql.ZhuanHuanPi(Sql);
 			if (yuJuZu.Count == 0)
 			{
 				XieWanCheng(HuiDa, 0, 0, 0);

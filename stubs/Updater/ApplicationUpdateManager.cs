@@ -58,11 +58,16 @@ namespace Microsoft.ApplicationBlocks.ApplicationUpdater
 		/// </summary>
 		public void StartUpdater()
 		{
+			XmlDocument peiZhi = new XmlDocument();
+			peiZhi.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+			string yingYong = "configuration/appUpdater/UpdaterConfiguration/application/";
+			string baseDir = peiZhi.SelectSingleNode(yingYong + "client/baseDir").InnerText;
+			string qingDanWenJian = peiZhi.SelectSingleNode(yingYong + "server/xmlFile").InnerText;
 			try
 			{
 				while (!tingZhi)
 				{
-					JianCha();
+					JianCha(baseDir, qingDanWenJian);
 					lock (suo)
 					{
 						if (!tingZhi)
@@ -86,19 +91,14 @@ namespace Microsoft.ApplicationBlocks.ApplicationUpdater
 			}
 		}
 
-		private void JianCha()
+		private void JianCha(string BaseDir, string QingDanWenJian)
 		{
-			XmlDocument peiZhi = new XmlDocument();
-			peiZhi.Load(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
-			string yingYong = "configuration/appUpdater/UpdaterConfiguration/application/";
-			string baseDir = peiZhi.SelectSingleNode(yingYong + "client/baseDir").InnerText;
-			string qingDanWenJian = peiZhi.SelectSingleNode(yingYong + "server/xmlFile").InnerText;
-			if (!File.Exists(qingDanWenJian))
+			if (!File.Exists(QingDanWenJian))
 			{
 				return;
 			}
 			XmlDocument qingDan = new XmlDocument();
-			qingDan.Load(qingDanWenJian);
+			qingDan.Load(QingDanWenJian);
 			string banBen = qingDan.DocumentElement.GetAttribute("version");
 			if (banBen == yiChuLiBanBen || new Version(banBen) <= new Version(ConfigurationSettings.AppSettings["version"]))
 			{
@@ -111,8 +111,8 @@ namespace Microsoft.ApplicationBlocks.ApplicationUpdater
 			{
 				return;
 			}
-			string laiYuan = Path.GetDirectoryName(Path.GetFullPath(qingDanWenJian));
-			string muDi = Path.Combine(baseDir, banBen);
+			string laiYuan = Path.GetDirectoryName(Path.GetFullPath(QingDanWenJian));
+			string muDi = Path.Combine(BaseDir, banBen);
 			Directory.CreateDirectory(muDi);
 			bool heGe = true;
 			foreach (XmlElement wenJian in qingDan.DocumentElement.SelectNodes("file"))
