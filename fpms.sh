@@ -5,6 +5,8 @@ cd "$(dirname "$0")"
 GEN=$PWD
 export MONO_IOMAP=all
 SHUJUKU_DUANKOU=14330
+# 本次启动的进程号，测试结束时只结束这些进程
+JinCheng=""
 
 AnZhuang() {
 	if ! command -v mono mcs resgen fastcgi-mono-server4 nginx xvfb-run >/dev/null; then
@@ -42,13 +44,16 @@ KongXian() {
 QiDongShuJuKu() {
 	KongXian $SHUJUKU_DUANKOU
 	dotnet stubs/SqlServer/bin/SqlServer.dll $SHUJUKU_DUANKOU "$1" 001_Pritatia/ShuJuKu/FPMS.sql &
+	JinCheng="$JinCheng $!"
 	DengDai ZaiTing $SHUJUKU_DUANKOU
 }
 
 QiDongFuWu() {
 	KongXian 9071; KongXian 8071
 	(cd 001_Pritatia && exec fastcgi-mono-server4 /applications=/:. /socket=tcp:127.0.0.1:9071) &
+	JinCheng="$JinCheng $!"
 	(cd 001_Pritatia && exec nginx -p "$GEN/001_Pritatia/" -c nginx.conf) &
+	JinCheng="$JinCheng $!"
 	DengDai curl -s -o /dev/null -m 5 "http://127.0.0.1:8071/XianFuWu.asmx?wsdl"
 }
 
@@ -62,7 +67,7 @@ case "$1" in
 	test)
 		AnZhuang
 		GouJian
-		trap 'kill $(jobs -p) 2>/dev/null; pkill -f "fastcgi-mono-server4.exe /applications=/:." 2>/dev/null; true' EXIT
+		trap 'kill $JinCheng 2>/dev/null; wait $JinCheng 2>/dev/null; true' EXIT
 		CESHI=$(mktemp -d)
 		QiDongShuJuKu "$CESHI/fpms.db"
 		QiDongFuWu

@@ -520,7 +520,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			// 
 			// DGTSTB_ShuJuXiangMing
 			// 
-			this.DGTSTB_ShuJuXiangMing.Format = "数据项名";
+			this.DGTSTB_ShuJuXiangMing.HeaderText = "数据项名";
 			this.DGTSTB_ShuJuXiangMing.FormatInfo = null;
 			this.DGTSTB_ShuJuXiangMing.MappingName = "ShuJuXiangMing";
 			this.DGTSTB_ShuJuXiangMing.Width = 75;

@@ -45,7 +45,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			this.LB_BianHao.Name = "LB_BianHao";
 			this.LB_BianHao.Size = new System.Drawing.Size(120, 21);
 			this.LB_BianHao.TabIndex = 0;
-			this.LB_BianHao.Text = "信息点编号";
+			this.LB_BianHao.Text = "需求分类代码";
 			this.LB_BianHao.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
 			// 
 			// TB_BianHao
@@ -64,7 +64,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			this.label2.Name = "label2";
 			this.label2.Size = new System.Drawing.Size(120, 21);
 			this.label2.TabIndex = 2;
-			this.label2.Text = "信息点细节";
+			this.label2.Text = "需求分类明细";
 			this.label2.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
 			// 
 			// GB_XinXiShuRu
