@@ -2,6 +2,8 @@ extern alias Xian;
 using System;
 using System.Collections;
 using System.Data;
+using System.Reflection;
+using System.Windows.Forms;
 using Pritatia.FPMS.Xiang.Web;
 using Xian::Pritatia.FPMS.Xian.KongZhi;
 using Xian::Pritatia.FPMS.Xian.ShiTu;
@@ -133,13 +135,16 @@ namespace Pritatia.FPMS.Tests
 			DataRow xin = ZhaoHang("PEIZHIXINXI", "ShuJuXiangKJM='" + bieMing + "'")[0];
 			Assert.True(Convert.ToInt32(xin["id"]) > 0);
 
-			xiang["id"] = xin["id"].ToString();
-			xiang["ShuJuXiangMing"] = "备'注";
-			kongZhi.ShuJuWeiHu("PEIZHIXINXI", "SHUJU_XIUGAI", "id", xiang);
+			// 像“修改数据项”那样：窗体从表格的这一行取数据，按确定保存
+			DataTable peiZhi = kongZhi.HuoDeShuJu("PEIZHIXINXI").Tables[0];
+			PeiZhiWeiHuForm xiuGaiChuangKou = new PeiZhiWeiHuForm(kongZhi, kongZhi.HuoDeShuJuHashBiao("PEIZHIXINXI", peiZhi.Rows.IndexOf(xin)));
+			((TextBox)XiangGuJia.SiYou(xiuGaiChuangKou, "TB_ShuJuXiangMing")).Text = "备'注";
+			xiuGaiChuangKou.GetType().GetMethod("BT_QueDing_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(xiuGaiChuangKou, new object[] { null, EventArgs.Empty });
 			DataRow xiuGai = ZhaoHang("PEIZHIXINXI", "ShuJuXiangKJM='" + bieMing + "'")[0];
 			Assert.Equal("备'注", xiuGai["ShuJuXiangMing"]);
 			Assert.Equal("整形数据类型", xiuGai["ShuJuXiangKJLX"]);
 
+			xiang["id"] = xin["id"].ToString();
 			kongZhi.ShuJuWeiHu("PEIZHIXINXI", "SHUJU_SHANCHU", "id", xiang);
 			Assert.Empty(ZhaoHang("PEIZHIXINXI", "ShuJuXiangKJM='" + bieMing + "'"));
 		}

@@ -6,6 +6,7 @@ using System.Data;
 using System.IO;
 using System.Reflection;
 using System.Threading;
+using System.Web.Services.Protocols;
 using System.Windows.Forms;
 using Microsoft.ApplicationBlocks.SmartClient.Offline;
 using Pritatia.FPMS.ShuJuKu;
@@ -13,6 +14,7 @@ using Pritatia.FPMS.Xiang.Web;
 using Xiang::Pritatia.FPMS.Xiang.KongZhi;
 using Xiang::Pritatia.FPMS.Xiang.ShiTu;
 using Xiang::Pritatia.FPMS.Xiang.ShuJu;
+using Xiang::Pritatia.FPMS.Xiang.YeWu;
 using Xunit;
 
 namespace Pritatia.FPMS.Tests
@@ -179,6 +181,22 @@ namespace Pritatia.FPMS.Tests
 			{
 				Directory.Delete("GengXinCeShi", true);
 			}
+		}
+	}
+
+	/// <summary>
+	/// 乡级的网络代理：网络服务连不上时，失败记在请求上交回离线块
+	/// </summary>
+	public class XiangWangLuoDaiLiTests
+	{
+		[Fact]
+		public void ChaXun_FuWuLianBuShang_ShiBaiJiZaiQingQiuShang()
+		{
+			clsWangLuoDaiLi daiLi = new clsWangLuoDaiLi();
+			((SoapHttpClientProtocol)XiangGuJia.SiYou(daiLi, "fuWu")).Url = "http://127.0.0.1:1/XianFuWu.asmx";
+			Payload qingQiu = new Payload(null, Guid.Empty, null, null);
+			Assert.Same(qingQiu, daiLi.XuQiuChaXun(qingQiu));
+			Assert.False(qingQiu.Success);
 		}
 	}
 

@@ -33,8 +33,9 @@ namespace Pritatia.FPMS.Tool
 		{
 			if(PeiZhiXML==null)   
 			{
-				PeiZhiXML=new XmlDocument();
-				PeiZhiXML.Load("peizhi.xml");
+				XmlDocument doc=new XmlDocument();
+				doc.Load("peizhi.xml");
+				PeiZhiXML=doc;
 			}
 		}
 

@@ -472,6 +472,18 @@ public PeiZhiWeiHuForm(clsXianKongZhi KongZhi,Hashtable ShuJu)
 								throw new Exception("默认值浮点错误");
 							}
 						}
+
+						if(LeiXing.Equals("整形数据类型"))
+						{
+							try
+							{
+								Convert.ToInt32(MoRenZhi);
+							}
+							catch(Exception)
+							{
+								throw new Exception("默认值整形错误");
+							}
+						}
 					}
 					catch(Exception ex)
 					{
@@ -493,7 +505,7 @@ public PeiZhiWeiHuForm(clsXianKongZhi KongZhi,Hashtable ShuJu)
 			kongZhi=KongZhi;
 
 			this.Text=xiugaiMoShi;
-			id=Convert.ToInt16(HuoDeShuJu(ShuJu,idZFC));
+			id=Convert.ToInt32(HuoDeShuJu(ShuJu,idZFC));
 			this.TB_ShuJuXiangMing.Text=HuoDeShuJu(ShuJu,shujuxiangmingZFC);
 			this.TB_ShuJuXiangBieMing.Text=HuoDeShuJu(ShuJu,shujuxiangKJMZFC);
 			this.TB_ZuiDaShuRuChangDu.Text=HuoDeShuJu(ShuJu,zuidashuruchangduZFC);

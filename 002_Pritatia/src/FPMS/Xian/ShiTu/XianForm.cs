@@ -749,6 +749,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 
 			ff = new XinXiDianWeiHuForm(jiemianKongZhi);
 			ff.ShowDialog();			
+			ff.Dispose();
 		}
 
 		private void BT_XiuGaiXinXiDian_Click(object sender, System.EventArgs e)
@@ -763,6 +764,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 				hs = jiemianKongZhi.HuoDeShuJuHashBiao("JIBENSHUJUXINXIDIAN", hanghao);
 				ff = new XinXiDianWeiHuForm(jiemianKongZhi, hs);
 				ff.ShowDialog();
+				ff.Dispose();
 			}
 		}
 
@@ -777,6 +779,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 
 			ff = new XuQiuDaMaWeiHuForm(jiemianKongZhi);
 			ff.ShowDialog();			
+			ff.Dispose();
 		}
 
 		private void BT_XiuGaiXuQiuDaiMa_Click(object sender, System.EventArgs e)
@@ -791,6 +794,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 				hs = jiemianKongZhi.HuoDeShuJuHashBiao("JIBENSHUJUXUQIUFENLEI", hanghao);
 				ff = new XuQiuDaMaWeiHuForm(jiemianKongZhi, hs);
 				ff.ShowDialog();
+				ff.Dispose();
 			}
 		}
 
@@ -811,6 +815,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 				hs = jiemianKongZhi.HuoDeShuJuHashBiao("PEIZHIXINXI", hanghao);
 				ff = new PeiZhiWeiHuForm(jiemianKongZhi, hs, true);
 				ff.ShowDialog();
+				ff.Dispose();
 			}
 		}
 
@@ -826,6 +831,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 				hs = jiemianKongZhi.HuoDeShuJuHashBiao("PEIZHIXINXI", hanghao);
 				ff = new PeiZhiWeiHuForm(jiemianKongZhi, hs);
 				ff.ShowDialog();
+				ff.Dispose();
 			}
 		}
 
@@ -835,6 +841,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 
 			ff = new PeiZhiWeiHuForm(jiemianKongZhi);
 			ff.ShowDialog();
+			ff.Dispose();
 		}
 
 		private void BT_XuQiuFanKui_Click(object sender, System.EventArgs e)
@@ -849,6 +856,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 				ds = jiemianKongZhi.HuoDeShuJu("XUQIUJIHE", hanghao);
 				ff = new XuQiuLuRuForm(jiemianKongZhi, 1, ds);
 				ff.ShowDialog();
+				ff.Dispose();
 			}
 		}
 
@@ -887,6 +895,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 		{
 			GuanYuForm guanyu = new GuanYuForm();
 			guanyu.ShowDialog();
+			guanyu.Dispose();
 		}
 
 		private void MMI_XuQiuFanKui_Click(object sender, System.EventArgs e)

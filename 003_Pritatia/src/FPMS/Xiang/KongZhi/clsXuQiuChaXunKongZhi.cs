@@ -111,6 +111,8 @@ namespace Pritatia.FPMS.Xiang.KongZhi
 		}
 
 		private delegate void MarshalEventDelegate(object sender, UpdaterActionEventArgs e);						/////委托
+		private delegate bool YunXingXunWenDelegate(UpdaterActionEventArgs e);										/////运行询问委托
+		private delegate DialogResult TiShiDelegate(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon);
 		private void ChengXuXiaZaiKaiShi(object sender, UpdaterActionEventArgs e)									/////开始下载组件
 		{
 			jieMian.Invoke(new MarshalEventDelegate(jieMian.XiaZaiKaiShi), new object[]{sender,e});
@@ -118,7 +120,7 @@ namespace Pritatia.FPMS.Xiang.KongZhi
 
 		private void ChengXuWenJianKeYiYunXing(object sender, UpdaterActionEventArgs e)								/////文件已经下载完成
 		{
-			if(jieMian.YunXinChengXu(e))
+			if((bool)jieMian.Invoke(new YunXingXunWenDelegate(jieMian.YunXinChengXu), new object[]{e}))
 				this.YunXingXinChengXu(e.ServerInformation);
 		}
 
@@ -135,7 +137,7 @@ namespace Pritatia.FPMS.Xiang.KongZhi
 					string str						= string.Format("发现新的乡级系统(版本：{0})，是否更新现有的乡级系统(版本：{1})？",
 						e.ServerInformation.AvailableVersion,
 						ConfigurationSettings.AppSettings["version"]);
-					DialogResult result				= MessageBox.Show(jieMian, str, "组件更新提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+					DialogResult result				= (DialogResult)jieMian.Invoke(new TiShiDelegate(MessageBox.Show), new object[]{jieMian, str, "组件更新提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question});
 					if(result == DialogResult.No)
 						TingZhiZuJianGengXin();
 				}
@@ -242,8 +244,8 @@ namespace Pritatia.FPMS.Xiang.KongZhi
 			}
 			catch(Exception ex)
 			{
-				new Exception("数据更新线程停止错误！" + ex.Message);
-				throw;
+				this.TingZhiZuJianGengXin();
+				throw new Exception("数据更新线程停止错误！" + ex.Message);
 			}
 			try
 			{
@@ -266,7 +268,7 @@ namespace Pritatia.FPMS.Xiang.KongZhi
 			}
 			catch(Exception ex)
 			{
-				Console.WriteLine(ex.Message);
+				clsRiZhiChuLi.JiLuRiZhi(ex.Message);
 			}
 		}
 

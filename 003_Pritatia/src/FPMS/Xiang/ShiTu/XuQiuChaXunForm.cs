@@ -197,6 +197,7 @@ namespace Pritatia.FPMS.Xiang.ShiTu
             {
                 Form xuqiuluru = new XuQiuLuRuForm(jiemianKongZhi, 0, null);
                 xuqiuluru.ShowDialog();
+                xuqiuluru.Dispose();
             }
             else
             {
@@ -243,6 +244,7 @@ namespace Pritatia.FPMS.Xiang.ShiTu
 		{
 			BangZhuForm frm = new BangZhuForm();
 			frm.ShowDialog();
+			frm.Dispose();
 			return;
 		}
 
@@ -250,6 +252,7 @@ namespace Pritatia.FPMS.Xiang.ShiTu
 		{
 			GuanYuForm gy = new GuanYuForm();
 			gy.ShowDialog();
+			gy.Dispose();
 			return;
 		}
 		

@@ -205,6 +205,10 @@ namespace Pritatia.FPMS.Xiang.ShuJu
                    
                   
                 }
+                else
+                {
+                    Pritatia.Tool.clsRiZhiChuLi.JiLuRiZhi("数据保存错误"+e.Message);
+                }
                
             }
 

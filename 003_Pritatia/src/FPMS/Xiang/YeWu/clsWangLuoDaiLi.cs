@@ -93,7 +93,16 @@ namespace Pritatia.FPMS.Xiang.YeWu
         /// <returns></returns>
         public Payload XuQiuChaXun(Payload QingQiu)
         {
-            return QingQiuChuLi(QingQiu, fuWu.XuQiuChaXun());
+            try
+            {
+                return QingQiuChuLi(QingQiu, fuWu.XuQiuChaXun());
+            }
+            catch(Exception e)
+            {
+                QingQiu.RecordFailure(e);
+            }
+
+            return QingQiu ;
         }
 
         /// <summary>
@@ -103,7 +112,16 @@ namespace Pritatia.FPMS.Xiang.YeWu
         /// <returns></returns>
         public Payload HuoDeJiBenShuJu(Payload QingQiu)
         {
-            return QingQiuChuLi(QingQiu, fuWu.HuoDeJiBenShuJu()) ;
+            try
+            {
+                return QingQiuChuLi(QingQiu, fuWu.HuoDeJiBenShuJu()) ;
+            }
+            catch(Exception e)
+            {
+                QingQiu.RecordFailure(e);
+            }
+
+            return QingQiu ;
         }
 
         /// <summary>
@@ -113,7 +131,16 @@ namespace Pritatia.FPMS.Xiang.YeWu
         /// <returns></returns>
         public Payload HuoDePeiZhi(Payload QingQiu)
         {
-            return QingQiuChuLi(QingQiu, fuWu.HuoDePeiZhi());
+            try
+            {
+                return QingQiuChuLi(QingQiu, fuWu.HuoDePeiZhi());
+            }
+            catch(Exception e)
+            {
+                QingQiu.RecordFailure(e);
+            }
+
+            return QingQiu ;
         }
 
 

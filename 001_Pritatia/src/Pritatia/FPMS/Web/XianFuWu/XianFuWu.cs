@@ -14,6 +14,8 @@ namespace Pritatia.FPMS.Web.XianFuWu
 
 		private clsShuJuKuFangWen shujuKu=null;
 
+		private static object fankuiSuo=new object();
+
 		private System.ComponentModel.IContainer components = null;
 				
 		public XianFuWu()
@@ -286,14 +288,17 @@ namespace Pritatia.FPMS.Web.XianFuWu
 
 			string hesql="select dafuren from biao_xuqiu where bianhao = '"+bianhao+"'";
 
-			string fankuirenwu=this.shujuKu.HuoDeJianDan(hesql);
-			
-			if(fankuirenwu.Length>0)
+			lock(fankuiSuo)
 			{
-				throw new Exception("已经有人反馈了这个信息，请刷新需求信息！");
-			}
+				string fankuirenwu=this.shujuKu.HuoDeJianDan(hesql);
 			
-			this.shujuKu.ZhiXingGengXin(s.ToString());
+				if(fankuirenwu.Length>0)
+				{
+					throw new Exception("已经有人反馈了这个信息，请刷新需求信息！");
+				}
+			
+				this.shujuKu.ZhiXingGengXin(s.ToString());
+			}
 			
 			
 		}
