@@ -54,7 +54,7 @@ QiDongFuWu() {
 	JinCheng="$JinCheng $!"
 	(cd 001_Pritatia && exec nginx -p "$GEN/001_Pritatia/" -c nginx.conf) &
 	JinCheng="$JinCheng $!"
-	DengDai curl -s -o /dev/null -m 5 "http://127.0.0.1:8071/XianFuWu.asmx?wsdl"
+	DengDai curl -sf -o /dev/null -m 5 "http://127.0.0.1:8071/XianFuWu.asmx?wsdl"
 }
 
 case "$1" in
