@@ -26,9 +26,8 @@ namespace Pritatia.Tool
 				string buf = DangQianShiJian.ToString(GeShi,DateTimeFormatInfo.InvariantInfo);
 				return buf;
 			}
-			catch(Exception ex) 
+			catch(Exception) 
 			{
-				ex.Message.ToString();
 				return clsRiQiChuLi.RiQiCuoWu;
 			}
 		}
@@ -76,9 +75,8 @@ namespace Pritatia.Tool
 				}
 				return ShiJian.ToString();
 			}
-			catch(Exception ex) 
+			catch(Exception) 
 			{
-				ex.Message.ToString();
 				return clsRiQiChuLi.RiQiCuoWu;
 			}
 		}

@@ -34,10 +34,8 @@ namespace Pritatia.Tool
 
                 return riqiZiFu;
             }
-            catch(Exception e)
+            catch(Exception)
             {
-                string message = e.Message;
-
                 return RiQiCuoWu;
             }
             
@@ -101,10 +99,8 @@ namespace Pritatia.Tool
                 return riqi.ToString();
                 
             }
-            catch(Exception e)
+            catch(Exception)
             {
-                string message = e.Message;
-
                 return RiQiCuoWu;
             }
             

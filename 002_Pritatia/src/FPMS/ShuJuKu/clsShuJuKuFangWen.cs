@@ -45,9 +45,8 @@ namespace Pritatia.FPMS.ShuJuKu
 					shujukuLianJie.Open();
 				}
 			}
-			catch(Exception ex) 
+			catch(Exception) 
 			{
-				new Exception(ex.Message);
 				shujukuLianJie = null;
 				throw;
 			}
@@ -61,9 +60,8 @@ namespace Pritatia.FPMS.ShuJuKu
 					shujukuLianJie.Close();
 				}
 			}
-			catch(Exception ex) 
+			catch(Exception) 
 			{
-				new Exception(ex.Message);
 				shujukuLianJie = null;
 				throw;
 			}
@@ -225,7 +223,7 @@ namespace Pritatia.FPMS.ShuJuKu
 			DataSet jieGuo  = new DataSet();
 			for (int i=0;i<SqlZu.Length;i++) 
 			{
-				jieGuo.Tables.Add(HuoDeDataSet(SqlZu[i].ToString(),BiaoZu[i].ToString()).Tables[BiaoZu[i].ToString()].Copy());
+				jieGuo.Tables.Add(HuoDeDataSet(SqlZu[i],BiaoZu[i]).Tables[BiaoZu[i]].Copy());
 			}
 			return jieGuo;
 		}
@@ -252,10 +250,6 @@ namespace Pritatia.FPMS.ShuJuKu
 				{
 					myCommand.Fill(GongJu,Biao);
 				}
-			}
-			catch (SqlException ex) 
-			{
-				throw ex;
 			}
 			finally 
 			{

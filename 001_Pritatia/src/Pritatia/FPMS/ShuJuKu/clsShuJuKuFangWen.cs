@@ -95,9 +95,8 @@ namespace Pritatia.FPMS.ShuJuKu
 					shujukuLianJie.Open();
 				}
 			}
-			catch(Exception e)
+			catch(Exception)
 			{
-				Exception e1=new Exception(e.Message);
 				shujukuLianJie=null;
 				throw;
 			}
@@ -116,9 +115,8 @@ namespace Pritatia.FPMS.ShuJuKu
 					shujukuLianJie.Close();
 				}
 			}
-			catch(Exception e)
+			catch(Exception)
 			{
-				Exception e1=new Exception(e.Message);
 				shujukuLianJie=null;
 				throw;
 			}
@@ -327,8 +325,8 @@ namespace Pritatia.FPMS.ShuJuKu
 
 			for(int i=0;i<SqlZu.Length;i++)
 			{
-				DataSet q=this.HuoDeDataSet(SqlZu[i].ToString(),BiaoZu[i].ToString());
-                dateset.Tables.Add(q.Tables[BiaoZu[i].ToString()].Copy());
+				DataSet q=this.HuoDeDataSet(SqlZu[i],BiaoZu[i]);
+                dateset.Tables.Add(q.Tables[BiaoZu[i]].Copy());
 			}
 			return dateset;
 		}
@@ -353,10 +351,6 @@ namespace Pritatia.FPMS.ShuJuKu
 				{
 					shujuqidaoqi.Fill(DataSet,Biao);
 				}
-			}
-			catch(SqlException e)
-			{
-				throw e;
 			}
 			finally
 			{

@@ -59,9 +59,8 @@ namespace Pritatia.FPMS.Tool
 				
 				return ZiFu;
 			}
-			catch(Exception ex)
+			catch(Exception)
 			{
-				string s=ex.Message;
 				return RiQiCuoWu;
 			}
 		}
@@ -126,9 +125,8 @@ namespace Pritatia.FPMS.Tool
 				return d.ToString();
 
 			}
-			catch(Exception e)
+			catch(Exception)
 			{
-				string b=e.Message;
 				return RiQiCuoWu;
 			}
 		}

@@ -186,8 +186,8 @@ namespace Pritatia.FPMS.Xian.KongZhi
 		public void DingShiShuaXin() 
 		{
 			shujuGuanLi.XuQiuShuJuGengXin();
-			jieMian.GengXinShuJu(Pritatia.FPMS.Tool.clsChangLiang.SHUJU_XUQIU, shujuGuanLi.HuoDeShuJu(Pritatia.FPMS.Tool.clsChangLiang.SHUJU_XUQIU));
-			Pritatia.Tool.clsRiZhiChuLi.JiLuRiZhi("需求数据更新");
+			jieMian.GengXinShuJu(clsChangLiang.SHUJU_XUQIU, shujuGuanLi.HuoDeShuJu(clsChangLiang.SHUJU_XUQIU));
+			clsRiZhiChuLi.JiLuRiZhi("需求数据更新");
 		}
 	}
 }

@@ -541,7 +541,6 @@ public PeiZhiWeiHuForm(clsXianKongZhi KongZhi,Hashtable ShuJu)
 				this.TB_ShuJuXiangMing.Enabled=false;
 				this.TB_ShuJuXiangBieMing.Enabled=false;
 				this.CB_ZhiDu.Enabled=false;
-				BT_ShanChu.Enabled=false;
 				this.BT_ShanChu.Enabled=false;
 			}
 			if(DiaoKan)

@@ -251,9 +251,8 @@ namespace Pritatia.FPMS.Xiang.KongZhi
 			{
 				this.TingZhiZuJianGengXin();
 			}
-			catch(Exception ex)
+			catch(Exception)
 			{
-				new Exception("应用程序组件停止错误！" + ex.Message);
 				throw;
 			}
 		}

@@ -40,15 +40,8 @@ namespace Pritatia.FPMS.Xiang.YeWu
 				OfflineBlockBuilder lixianKongZhi = OfflineBlockBuilder.Instance; 
 				if(!qingqiu.IsRefreshMessage() || !qingqiu.DataDefinition.Dirty)
 				{
-					try
-					{
-						//存放
-						lixianKongZhi.ReferenceDataCache.Store(qingqiu.DataDefinition,qingqiu.Results);
-					}
-					catch(Exception e)
-					{
-						throw e ;
-					}
+					//存放
+					lixianKongZhi.ReferenceDataCache.Store(qingqiu.DataDefinition,qingqiu.Results);
 				}
 				lixianKongZhi.ReferenceDataCache.MarkAsClean(qingqiu.DataDefinition.OriginalKey); 
 			}

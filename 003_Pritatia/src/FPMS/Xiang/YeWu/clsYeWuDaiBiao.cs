@@ -52,38 +52,25 @@ namespace Pritatia.FPMS.Xiang.YeWu
 
 		private void FaSongQingQiuHuoDeShuJu(string FangFaMing, string XiangYingHanShu, int GuoQiShiJian, string ShuJuJianZhi)			////发送请求获得数据
 		{
-
-			string	OnlineProxyName					= chengxuZuJianMingCheng;
-			string	OnlineProxyTypeName				= wangluoDaiBiaoLeiMing;
-			string	OnlineProxyMethodName			= FangFaMing;
-			string	cacheCompletedMethodName		= XiangYingHanShu;
-			int		BaoZhiShiJian					= GuoQiShiJian;
-			string	Jian							= ShuJuJianZhi;
-
 			OnlineProxyContext			objOnlineProxyContext		=
-				new OnlineProxyContext(OnlineProxyName, OnlineProxyTypeName, OnlineProxyMethodName);
+				new OnlineProxyContext(chengxuZuJianMingCheng, wangluoDaiBiaoLeiMing, FangFaMing);
 
 			ServiceAgentContext			objServiceAgentContext	=
-				new ServiceAgentContext(cacheCompletedMethodName);
+				new ServiceAgentContext(XiangYingHanShu);
 
 			ReferenceDataDefinition		objReferenceDataDefinition	=
-				new ReferenceDataDefinition(Jian, BaoZhiShiJian, objOnlineProxyContext);
+				new ReferenceDataDefinition(ShuJuJianZhi, GuoQiShiJian, objOnlineProxyContext);
 
 			lixianKongZhi.DataLoaderManager.LoadData(this.Guid,	objServiceAgentContext, objReferenceDataDefinition);
 		}
 
 		private void FaSongQingQiuGengXinShuJu(string FangFaMing, string XiangYingHanShu, DataSet GengXinShuJu)		////发送请求更新数据
 		{
-			string	OnlineProxyName					= chengxuZuJianMingCheng;
-			string	OnlineProxyTypeName				= wangluoDaiBiaoLeiMing;
-			string	OnlineProxyMethodName			= FangFaMing;
-			string	cacheCompletedMethodName		= XiangYingHanShu;
-
 			OnlineProxyContext			objOnlineProxyContext		=
-				new OnlineProxyContext(OnlineProxyName, OnlineProxyTypeName, OnlineProxyMethodName);
+				new OnlineProxyContext(chengxuZuJianMingCheng, wangluoDaiBiaoLeiMing, FangFaMing);
 
 			ServiceAgentContext			objServiceAgentContext	=
-				new ServiceAgentContext(cacheCompletedMethodName);
+				new ServiceAgentContext(XiangYingHanShu);
 			
 			Payload						Qingqiu					=
 				new Payload(objOnlineProxyContext, this.Guid, objServiceAgentContext, GengXinShuJu);

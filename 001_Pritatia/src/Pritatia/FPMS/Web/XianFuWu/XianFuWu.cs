@@ -174,8 +174,6 @@ namespace Pritatia.FPMS.Web.XianFuWu
 			string temStr="";
 			
 			Hashtable hashCaiJi=new Hashtable();
-			
-			Hashtable hashLieming=new Hashtable();
 
 			for(int j=0;j<lieMingJiHe.Tables[0].Columns.Count;j++)
 			{
@@ -357,10 +355,7 @@ namespace Pritatia.FPMS.Web.XianFuWu
 		[WebMethod]
 		public DataSet HuoDeZhuangTai()
 		{
-			DataSet peizhi=new DataSet();
-
-
-			return peizhi;
+			return new DataSet();
 		}
 
 
