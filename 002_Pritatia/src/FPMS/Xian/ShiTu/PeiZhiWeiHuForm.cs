@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Pritatia.FPMS.Tool;
 using Pritatia.FPMS.Xian.KongZhi;
 using Pritatia.Tool;
 
@@ -38,7 +39,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 		/// 必需的设计器变量。
 		/// </summary>
 		private System.ComponentModel.Container components = null;
-		private string jibenShuJuJian = "PEIZHIXINXI";
+		private string jibenShuJuJian = clsChangLiang.SHUJU_PEIZHIXINXI;
 		private string tianjiaMoShi = "数据结构维护/添加数据项";
 		private string xiugaiMoShi = "数据结构维护/修改数据项";
 		private int id = 0;
@@ -449,7 +450,7 @@ public PeiZhiWeiHuForm(clsXianKongZhi KongZhi,Hashtable ShuJu)
 						{
 							return true;
 						}
-						if(LeiXing.Equals("日期数据类型"))
+						if(LeiXing.Equals(clsChangLiang.SHUJU_LEIXING_RIQI))
 						{
 							try
 							{
@@ -461,7 +462,7 @@ public PeiZhiWeiHuForm(clsXianKongZhi KongZhi,Hashtable ShuJu)
 							}
 						}
 
-						if(LeiXing.Equals("浮点数据类型"))
+						if(LeiXing.Equals(clsChangLiang.SHUJU_LEIXING_FUDIAN))
 						{
 							try
 							{
@@ -473,7 +474,7 @@ public PeiZhiWeiHuForm(clsXianKongZhi KongZhi,Hashtable ShuJu)
 							}
 						}
 
-						if(LeiXing.Equals("整形数据类型"))
+						if(LeiXing.Equals(clsChangLiang.SHUJU_LEIXING_ZHENGXING))
 						{
 							try
 							{
@@ -568,7 +569,7 @@ public PeiZhiWeiHuForm(clsXianKongZhi KongZhi,Hashtable ShuJu)
 		
 			try
 			{
-				kongZhi.ShuJuWeiHu(jibenShuJuJian,"SHUJU_XIUGAI",idZFC,GouZaoShuJu());
+				kongZhi.ShuJuWeiHu(jibenShuJuJian,clsChangLiang.SHUJU_XIUGAI,idZFC,GouZaoShuJu());
 				this.Close();
 			}
 			catch(Exception ex)
@@ -600,11 +601,11 @@ public PeiZhiWeiHuForm(clsXianKongZhi KongZhi,Hashtable ShuJu)
 			{
 				if(id<=0)
 				{
-					kongZhi.ShuJuWeiHu(jibenShuJuJian,"SHUJU_TIANJIA",idZFC,true,GouZaoShuJu());
+					kongZhi.ShuJuWeiHu(jibenShuJuJian,clsChangLiang.SHUJU_TIANJIA,idZFC,true,GouZaoShuJu());
 				}
 				else
 				{
-					kongZhi.ShuJuWeiHu(jibenShuJuJian,"SHUJU_SHANCHU",idZFC,GouZaoShuJu());
+					kongZhi.ShuJuWeiHu(jibenShuJuJian,clsChangLiang.SHUJU_SHANCHU,idZFC,GouZaoShuJu());
 				}
 				this.Close();
 			}
@@ -659,7 +660,7 @@ public PeiZhiWeiHuForm(clsXianKongZhi KongZhi,Hashtable ShuJu)
 			string ZhiJian=this.CB_KongJianLeiXing.Text.Trim();
 			if(ZhiJian.Length>0)
 			{
-				if(ZhiJian.Equals("日期数据类型"))
+				if(ZhiJian.Equals(clsChangLiang.SHUJU_LEIXING_RIQI))
 				{
 					this.TB_ZuiDaShuRuChangDu.Text="10";
 					this.TB_ZuiDaShuRuChangDu.Enabled=false;

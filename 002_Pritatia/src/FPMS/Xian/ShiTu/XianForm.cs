@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Data;
 
 using Pritatia.Tool;
+using Pritatia.FPMS.Tool;
 using Pritatia.FPMS.Xian.KongZhi;
 
 namespace Pritatia.FPMS.Xian.ShiTu
@@ -693,19 +694,19 @@ namespace Pritatia.FPMS.Xian.ShiTu
 
 			switch(shujuJian)
 			{
-				case "XUQIUJIHE":
+				case clsChangLiang.SHUJU_XUQIU:
 					DG_XuQiu.DataSource = dv;
 					DG_XuQiu.Refresh();
 					break;
-				case "JIBENSHUJUXINXIDIAN":
+				case clsChangLiang.SHUJU_JIBENSHUJU_XINXIDIAN:
 					DG_XinXinDian.DataSource = dv;
 					DG_XuQiu.Refresh();
 					break;
-				case "JIBENSHUJUXUQIUFENLEI":
+				case clsChangLiang.SHUJU_JIBENSHUJU_XUQIUFENLEI:
 					DG_XuQiuLeiBieFenLei.DataSource = dv;
 					DG_XuQiu.Refresh();
 					break;
-				case "PEIZHIXINXI":
+				case clsChangLiang.SHUJU_PEIZHIXINXI:
 					DG_PeiZhi.DataSource = dv;
 					DG_XuQiu.Refresh();
 					break;
@@ -718,19 +719,19 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			{
 				switch(Jian)
 				{
-					case "XUQIUJIHE":
+					case clsChangLiang.SHUJU_XUQIU:
 						DG_XuQiu.DataSource = ShuJu;
 						DG_XuQiu.DataMember = ShuJu.Tables[0].TableName;
 						break;
-					case "JIBENSHUJUXINXIDIAN":
+					case clsChangLiang.SHUJU_JIBENSHUJU_XINXIDIAN:
 						DG_XinXinDian.DataSource = ShuJu;
 						DG_XinXinDian.DataMember = ShuJu.Tables[0].TableName;
 						break;
-					case "JIBENSHUJUXUQIUFENLEI":
+					case clsChangLiang.SHUJU_JIBENSHUJU_XUQIUFENLEI:
 						DG_XuQiuLeiBieFenLei.DataSource = ShuJu;
 						DG_XuQiuLeiBieFenLei.DataMember = ShuJu.Tables[0].TableName;
 						break;
-					case "PEIZHIXINXI":
+					case clsChangLiang.SHUJU_PEIZHIXINXI:
 						DG_PeiZhi.DataSource = ShuJu;
 						DG_PeiZhi.DataMember = ShuJu.Tables[0].TableName;
 						break;
@@ -761,7 +762,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			{
 				Hashtable hs = null;
 
-				hs = jiemianKongZhi.HuoDeShuJuHashBiao("JIBENSHUJUXINXIDIAN", hanghao);
+				hs = jiemianKongZhi.HuoDeShuJuHashBiao(clsChangLiang.SHUJU_JIBENSHUJU_XINXIDIAN, hanghao);
 				ff = new XinXiDianWeiHuForm(jiemianKongZhi, hs);
 				ff.ShowDialog();
 				ff.Dispose();
@@ -791,7 +792,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			{
 				Hashtable hs = null;
 
-				hs = jiemianKongZhi.HuoDeShuJuHashBiao("JIBENSHUJUXUQIUFENLEI", hanghao);
+				hs = jiemianKongZhi.HuoDeShuJuHashBiao(clsChangLiang.SHUJU_JIBENSHUJU_XUQIUFENLEI, hanghao);
 				ff = new XuQiuDaMaWeiHuForm(jiemianKongZhi, hs);
 				ff.ShowDialog();
 				ff.Dispose();
@@ -812,7 +813,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			{
 				Hashtable hs = null;
 
-				hs = jiemianKongZhi.HuoDeShuJuHashBiao("PEIZHIXINXI", hanghao);
+				hs = jiemianKongZhi.HuoDeShuJuHashBiao(clsChangLiang.SHUJU_PEIZHIXINXI, hanghao);
 				ff = new PeiZhiWeiHuForm(jiemianKongZhi, hs, true);
 				ff.ShowDialog();
 				ff.Dispose();
@@ -828,7 +829,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			{
 				Hashtable hs = null;
 
-				hs = jiemianKongZhi.HuoDeShuJuHashBiao("PEIZHIXINXI", hanghao);
+				hs = jiemianKongZhi.HuoDeShuJuHashBiao(clsChangLiang.SHUJU_PEIZHIXINXI, hanghao);
 				ff = new PeiZhiWeiHuForm(jiemianKongZhi, hs);
 				ff.ShowDialog();
 				ff.Dispose();
@@ -853,7 +854,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			{
 				DataSet ds = null;
 
-				ds = jiemianKongZhi.HuoDeShuJu("XUQIUJIHE", hanghao);
+				ds = jiemianKongZhi.HuoDeShuJu(clsChangLiang.SHUJU_XUQIU, hanghao);
 				ff = new XuQiuLuRuForm(jiemianKongZhi, 1, ds);
 				ff.ShowDialog();
 				ff.Dispose();

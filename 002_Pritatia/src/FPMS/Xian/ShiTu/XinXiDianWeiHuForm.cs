@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Pritatia.FPMS.Tool;
 using Pritatia.FPMS.Xian.KongZhi;
 
 namespace Pritatia.FPMS.Xian.ShiTu
@@ -135,7 +136,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 		// 信息点细节字段名称
 		string mingxiZFC = "XinXiDianXiJie";
 		// 基本数据项信息点名称
-		string jibenShuJuJian = "JIBENSHUJUXINXIDIAN";
+		string jibenShuJuJian = clsChangLiang.SHUJU_JIBENSHUJU_XINXIDIAN;
 		string tianjiaMoShi = "信息点维护/添加信息点";
 		string xiugaiMoShi = "信息点维护/修改信息点";
 		// 主控制模块
@@ -214,7 +215,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 				return;
 			try
 			{
-				kongZhi.ShuJuWeiHu(jibenShuJuJian,"SHUJU_XIUGAI",bianhaoZFC,GouZaoShuJu());	// 数据修改模式
+				kongZhi.ShuJuWeiHu(jibenShuJuJian,clsChangLiang.SHUJU_XIUGAI,bianhaoZFC,GouZaoShuJu());	// 数据修改模式
 				this.Close();
 			}
 			catch(Exception ee)
@@ -239,11 +240,11 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			{
 				if(bianHao==null)	//对于添加模式
 				{
-					kongZhi.ShuJuWeiHu(jibenShuJuJian,"SHUJU_TIANJIA",bianhaoZFC,GouZaoShuJu());	// 数据添加模式
+					kongZhi.ShuJuWeiHu(jibenShuJuJian,clsChangLiang.SHUJU_TIANJIA,bianhaoZFC,GouZaoShuJu());	// 数据添加模式
 				}
 				else
 				{
-					kongZhi.ShuJuWeiHu(jibenShuJuJian,"SHUJU_SHANCHU",bianhaoZFC,GouZaoShuJu());	// 数据删除模式
+					kongZhi.ShuJuWeiHu(jibenShuJuJian,clsChangLiang.SHUJU_SHANCHU,bianhaoZFC,GouZaoShuJu());	// 数据删除模式
 				}
 				this.Close();
 			}

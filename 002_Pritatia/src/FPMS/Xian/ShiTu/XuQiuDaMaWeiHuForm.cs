@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Pritatia.FPMS.Tool;
 using Pritatia.FPMS.Xian.KongZhi;
 
 namespace Pritatia.FPMS.Xian.ShiTu
@@ -138,7 +139,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 		// 需求代码明细字段名称
 		string mingxiZFC = "XuQiuDaMaMingXi";
 		// 基本数据项需求代码分类名称
-		string jibenShuJuJian = "JIBENSHUJUXUQIUFENLEI";
+		string jibenShuJuJian = clsChangLiang.SHUJU_JIBENSHUJU_XUQIUFENLEI;
 		string tianjiaMoShi = "需求代码分类维护/添加需求代码分类";
 		string xiugaiMoShi = "需求代码分类维护/修改需求代码分类";
 		// 主控制模块
@@ -217,7 +218,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 				return;
 			try
 			{
-				kongZhi.ShuJuWeiHu(jibenShuJuJian,"SHUJU_XIUGAI",bianhaoZFC,GouZaoShuJu());	// 数据修改模式
+				kongZhi.ShuJuWeiHu(jibenShuJuJian,clsChangLiang.SHUJU_XIUGAI,bianhaoZFC,GouZaoShuJu());	// 数据修改模式
 				this.Close();
 			}
 			catch(Exception ee)
@@ -242,11 +243,11 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			{
 				if(bianHao==null)	//对于添加模式
 				{
-					kongZhi.ShuJuWeiHu(jibenShuJuJian,"SHUJU_TIANJIA",bianhaoZFC,GouZaoShuJu());	// 数据添加模式
+					kongZhi.ShuJuWeiHu(jibenShuJuJian,clsChangLiang.SHUJU_TIANJIA,bianhaoZFC,GouZaoShuJu());	// 数据添加模式
 				}
 				else
 				{
-					kongZhi.ShuJuWeiHu(jibenShuJuJian,"SHUJU_SHANCHU",bianhaoZFC,GouZaoShuJu());	// 数据删除模式
+					kongZhi.ShuJuWeiHu(jibenShuJuJian,clsChangLiang.SHUJU_SHANCHU,bianhaoZFC,GouZaoShuJu());	// 数据删除模式
 				}
 				this.Close();
 			}

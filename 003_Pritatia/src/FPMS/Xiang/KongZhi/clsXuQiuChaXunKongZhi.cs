@@ -8,6 +8,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
+using Pritatia.FPMS.Tool;
 using Pritatia.FPMS.Xiang.KongZhi;
 using Pritatia.FPMS.Xiang.ShiJian;
 using Pritatia.FPMS.Xiang.ShiTu;
@@ -94,20 +95,20 @@ namespace Pritatia.FPMS.Xiang.KongZhi
 
 		private void XuQiuChaXunFanHui(object sender, XuQiuChaXunFanHuiShiJianArgs args)							//需求查询
 		{
-			shujuGuanLi.ShuJuGengXin("XUQIUJIHE");
+			shujuGuanLi.ShuJuGengXin(clsChangLiang.SHUJU_XUQIU);
 			if(shujuGuanLi.XuQiuBianHua())
-				jieMian.GengXinXuQiu(shujuGuanLi.HuoDeShuJu("XUQIUJIHE"));
+				jieMian.GengXinXuQiu(shujuGuanLi.HuoDeShuJu(clsChangLiang.SHUJU_XUQIU));
 			clsRiZhiChuLi.JiLuRiZhi("需求更新数据返回。。。。。。");
 		}
 
 		private void HuoDeJiBenShuJuFanHui(object sender, HuoDeJiBenShuJuFanHuiShiJianArgs args)					//获得基本数据
 		{
-			shujuGuanLi.ShuJuGengXin("JIBENSHUJU");
+			shujuGuanLi.ShuJuGengXin(clsChangLiang.SHUJU_JIBENSHUJU);
 		}
 
 		private void HuoDePeiZhiFanHui(object sender, HuoDePeiZhiXinXiFanHuiShiJianArgs args)						//获得配置信息
 		{
-			shujuGuanLi.ShuJuGengXin("PEIZHIXINXI");
+			shujuGuanLi.ShuJuGengXin(clsChangLiang.SHUJU_PEIZHIXINXI);
 		}
 
 		private delegate void MarshalEventDelegate(object sender, UpdaterActionEventArgs e);						/////委托
@@ -132,7 +133,7 @@ namespace Pritatia.FPMS.Xiang.KongZhi
 			}
 			else
 			{
-				if(ConfigurationSettings.AppSettings["TiShiXinBanBen"].Equals("SHI"))
+				if(ConfigurationSettings.AppSettings[clsChangLiang.TISHIXINBANBEN].Equals(clsChangLiang.TISHI_XINBANBEN))
 				{
 					string str						= string.Format("发现新的乡级系统(版本：{0})，是否更新现有的乡级系统(版本：{1})？",
 						e.ServerInformation.AvailableVersion,
@@ -201,7 +202,7 @@ namespace Pritatia.FPMS.Xiang.KongZhi
 				gengXinKongZhi								= null;
 				if(gengXinXC != null)
 				{
-					bool isFinished							= gengXinXC.Join(3000);
+					bool isFinished							= gengXinXC.Join(clsChangLiang.XIANCHENGZHUSAISHIJIAN);
 					if(!isFinished)
 						gengXinXC.Interrupt();								//打断
 					gengXinXC								= null;
@@ -223,7 +224,7 @@ namespace Pritatia.FPMS.Xiang.KongZhi
 		{
 			try
 			{
-				jieMian.SheZhiShuJuYuan(shujuGuanLi.HuoDeShuJu("XUQIUJIHE"));										//安装数据源控件
+				jieMian.SheZhiShuJuYuan(shujuGuanLi.HuoDeShuJu(clsChangLiang.SHUJU_XUQIU));										//安装数据源控件
 				lixianKongZhi.Start();																				//数据推送
 				ChongFaShuJu();
 			}			

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Microsoft.ApplicationBlocks.ApplicationUpdater;
+using Pritatia.FPMS.Tool;
 using System.Data;
 
 
@@ -221,7 +222,7 @@ namespace Pritatia.FPMS.Xiang.ShiTu
 			XuQiuLuRuForm xuqiudiao=null;
 			if(i>=0)
 			{
-				DataSet ShuJu=jiemianKongZhi.HuoDeShuJu("XUQIUJIHE",i);
+				DataSet ShuJu=jiemianKongZhi.HuoDeShuJu(clsChangLiang.SHUJU_XUQIU,i);
 				xuqiudiao=new XuQiuLuRuForm(jiemianKongZhi,2,ShuJu);
 				xuqiudiao.Show();
 			}
@@ -233,7 +234,7 @@ namespace Pritatia.FPMS.Xiang.ShiTu
             XuQiuLuRuForm xuqiudiao = null;
             if (i >= 0)
             {
-                DataSet ShuJu = jiemianKongZhi.HuoDeShuJu("XUQIUJIHE", i);
+                DataSet ShuJu = jiemianKongZhi.HuoDeShuJu(clsChangLiang.SHUJU_XUQIU, i);
                 xuqiudiao = new XuQiuLuRuForm(jiemianKongZhi, 2, ShuJu);
                 xuqiudiao.Show();
             }

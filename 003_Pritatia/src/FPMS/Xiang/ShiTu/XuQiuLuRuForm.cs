@@ -5,6 +5,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using Pritatia.Tool;
+using Pritatia.FPMS.Tool;
 using Pritatia.FPMS.Xiang.KongZhi;
 
 namespace Pritatia.FPMS.Xiang.ShiTu
@@ -34,7 +35,7 @@ namespace Pritatia.FPMS.Xiang.ShiTu
 			InitializeComponent();
 			kongZhi = KongZhi;
 			moShi = MoShi;
-			peiZhi = kongZhi.HuoDeShuJu("PEIZHIXINXI").Tables["PeiZhi"];
+			peiZhi = kongZhi.HuoDeShuJu(clsChangLiang.SHUJU_PEIZHIXINXI).Tables["PeiZhi"];
 			BuJu(ShuJu == null ? null : ShuJu.Tables[0].Rows[0]);
 			if (moShi == 2)
 			{
@@ -130,7 +131,7 @@ namespace Pritatia.FPMS.Xiang.ShiTu
 		/// </summary>
 		private void BuJu(DataRow XuQiu)
 		{
-			DataSet jiBenShuJu = kongZhi.HuoDeShuJu("JIBENSHUJU");
+			DataSet jiBenShuJu = kongZhi.HuoDeShuJu(clsChangLiang.SHUJU_JIBENSHUJU);
 			int[] gaoDu = { 0, 0 };
 			foreach (DataRow xiang in peiZhi.Select("", "XianShiShunXu"))
 			{

@@ -38,9 +38,9 @@ namespace Pritatia.FPMS.Xiang.ShuJu
             //离线控制
             lixianKongZhi = OfflineBlockBuilder.Instance ;
 
-            shujuWenJianLuJing = ConfigurationSettings.AppSettings["WenJianLuJing"] + "\\" + shujuWenJianLuJing ;
+            shujuWenJianLuJing = ConfigurationSettings.AppSettings[clsChangLiang.WENJIAN_LUJING] + "\\" + shujuWenJianLuJing ;
 
-            peizhiWenJianLuJing = ConfigurationSettings.AppSettings["WenJianLuJing"]  + "\\" + peizhiWenJianLuJing ;
+            peizhiWenJianLuJing = ConfigurationSettings.AppSettings[clsChangLiang.WENJIAN_LUJING]  + "\\" + peizhiWenJianLuJing ;
 
             
         }
@@ -177,9 +177,9 @@ namespace Pritatia.FPMS.Xiang.ShuJu
             //判断目录是否存在
             try
             {
-                if(!Directory.Exists(ConfigurationSettings.AppSettings["WenJianLuJing"]))
+                if(!Directory.Exists(ConfigurationSettings.AppSettings[clsChangLiang.WENJIAN_LUJING]))
                 {
-                    Directory.CreateDirectory(ConfigurationSettings.AppSettings["WenJianLuJing"]);
+                    Directory.CreateDirectory(ConfigurationSettings.AppSettings[clsChangLiang.WENJIAN_LUJING]);
                 }
 
             

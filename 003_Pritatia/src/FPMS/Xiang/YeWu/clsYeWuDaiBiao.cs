@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Text.RegularExpressions;
+using Pritatia.FPMS.Tool;
 using Pritatia.FPMS.Xiang.KongZhi;
 using Pritatia.FPMS.Xiang.ShiJian;
 using Pritatia.Tool;
@@ -116,7 +117,7 @@ namespace Pritatia.FPMS.Xiang.YeWu
 
 		public void XuQiuChaXun()																					////需求查询
 		{
-			this.FaSongQingQiuHuoDeShuJu("XuQiuChaXun", "XuQiuChaXunFanHui", 600, "XUQIUJIHE");
+			this.FaSongQingQiuHuoDeShuJu("XuQiuChaXun", "XuQiuChaXunFanHui", 600, clsChangLiang.SHUJU_XUQIU);
 		}
 
 		private void XuQiuChaXunFanHui(Payload QingQiu)																////需求查询返回
@@ -131,7 +132,7 @@ namespace Pritatia.FPMS.Xiang.YeWu
 
 		public void HuoDeJiBenShuJu()																				////获得基本数据
 		{
-			this.FaSongQingQiuHuoDeShuJu("HuoDeJiBenShuJu", "HuoDeJiBenShuJuFanHui", 600, "JIBENSHUJU");
+			this.FaSongQingQiuHuoDeShuJu("HuoDeJiBenShuJu", "HuoDeJiBenShuJuFanHui", 600, clsChangLiang.SHUJU_JIBENSHUJU);
 		}
 
 		private void HuoDeJiBenShuJuFanHui(Payload QingQiu)															////获得基本数据返回
@@ -146,7 +147,7 @@ namespace Pritatia.FPMS.Xiang.YeWu
 
 		public void HuoDePeiZhi()																					////获得配置
 		{
-			this.FaSongQingQiuHuoDeShuJu("HuoDePeiZhi", "HuoDePeiZhiFanHui", 600, "PEIZHIXINXI");
+			this.FaSongQingQiuHuoDeShuJu("HuoDePeiZhi", "HuoDePeiZhiFanHui", 600, clsChangLiang.SHUJU_PEIZHIXINXI);
 		}
 
 		private void HuoDePeiZhiFanHui(Payload QingQiu)																////获得配置信息返回
