@@ -18,8 +18,8 @@ namespace Pritatia.Tool
 
             string riqi = clsRiQiChuLi.DangQianRiQi();
 
-            string duliebiao = riqi + ":FPMS系统日志:" + RiZhiXinXi ;
-            System.Console.WriteLine(duliebiao);
+            string riZhiWenBen = riqi + ":FPMS系统日志:" + RiZhiXinXi ;
+            System.Console.WriteLine(riZhiWenBen);
 
 		}
 	}

@@ -149,9 +149,9 @@ namespace Pritatia.FPMS.ShuJuKu
 					try 
 					{
 						shujukuMingLing.CommandText = SqlZiFuChuan[yinyong].ToString().Trim();
-						int i = shujukuMingLing.ExecuteNonQuery();
-						jieGuo[yinyong] = i;
-						clsRiZhiChuLi.JiLuRiZhi("执行成功>所影响行数为"+i.ToString()+">"+SqlZiFuChuan[yinyong].ToString().Trim());
+						int hangShu = shujukuMingLing.ExecuteNonQuery();
+						jieGuo[yinyong] = hangShu;
+						clsRiZhiChuLi.JiLuRiZhi("执行成功>所影响行数为"+hangShu.ToString()+">"+SqlZiFuChuan[yinyong].ToString().Trim());
 					}
 					catch (Exception ex) 
 					{
@@ -236,19 +236,19 @@ namespace Pritatia.FPMS.ShuJuKu
 		/// <returns>得到的数据集</returns>
 		public DataSet HuoDeDataSet(string Sql,string Biao) 
 		{	
-			DataSet GongJu	= null;
+			DataSet shuJuJi	= null;
 			try 
 			{
 				this.HuoDeLianJie();
-				GongJu = new DataSet();
-				SqlDataAdapter myCommand = new SqlDataAdapter(Sql,shujukuLianJie);
+				shuJuJi = new DataSet();
+				SqlDataAdapter shiPeiQi = new SqlDataAdapter(Sql,shujukuLianJie);
 				if (Biao == null) 
 				{
-					myCommand.Fill(GongJu);
+					shiPeiQi.Fill(shuJuJi);
 				} 
 				else 
 				{
-					myCommand.Fill(GongJu,Biao);
+					shiPeiQi.Fill(shuJuJi,Biao);
 				}
 			}
 			finally 
@@ -256,7 +256,7 @@ namespace Pritatia.FPMS.ShuJuKu
 				GuanBiLiangJie();
 			}
 
-			return GongJu;
+			return shuJuJi;
 		}
 
 		/// <summary>
@@ -271,16 +271,16 @@ namespace Pritatia.FPMS.ShuJuKu
 		#endregion
 		public string HuoDeJianDan(string Sql) 
 		{
-			  string QiuHe = "";
+			  string shuZhi = "";
 			DataSet jieGuo = this.HuoDeDataSet(Sql);
 			if (jieGuo != null) 
 			{
 				if (jieGuo.Tables[0].Rows.Count > 0) 
 				{
-					QiuHe = jieGuo.Tables[0].Rows[0][0].ToString();
+					shuZhi = jieGuo.Tables[0].Rows[0][0].ToString();
 				}
 			}
-			return QiuHe;
+			return shuZhi;
 		}
 	}
 }

@@ -226,11 +226,11 @@ namespace Pritatia.FPMS.ShuJuKu
 
 						Sqlml.CommandText=SqlZiFuChuan[i].ToString().Trim();
 
-						int yy=Sqlml.ExecuteNonQuery();
+						int hangshu=Sqlml.ExecuteNonQuery();
 
-						jieguo[i]=yy;
+						jieguo[i]=hangshu;
 
-						clsRiZhiChuLi.JiLuRiZhi("执行成功>所影响行数为"+yy+">"+SqlZiFuChuan[i].ToString().Trim());
+						clsRiZhiChuLi.JiLuRiZhi("执行成功>所影响行数为"+hangshu+">"+SqlZiFuChuan[i].ToString().Trim());
 					}
 					
 						
@@ -284,20 +284,20 @@ namespace Pritatia.FPMS.ShuJuKu
 
 			string[] bi=null;
 
-			char[] dock=new char [1];
+			char[] fengefu=new char [1];
 
-			dock[0]='\r';
+			fengefu[0]='\r';
 
 			if(SqlZiFuChuan!="")
 			{
                  
-				sql=SqlZiFuChuan.Split(dock);
+				sql=SqlZiFuChuan.Split(fengefu);
 
 			}
 			if(Biao!="")
 			{
                 
-				bi=Biao.Split(dock);
+				bi=Biao.Split(fengefu);
 			}
 
 			return this.HuoDeDuoDataSet(sql,bi);
@@ -320,15 +320,15 @@ namespace Pritatia.FPMS.ShuJuKu
 				return null;
 			}
 			
-			DataSet dateset =new DataSet();
+			DataSet jieguo =new DataSet();
 
 
 			for(int i=0;i<SqlZu.Length;i++)
 			{
 				DataSet q=this.HuoDeDataSet(SqlZu[i],BiaoZu[i]);
-                dateset.Tables.Add(q.Tables[BiaoZu[i]].Copy());
+                jieguo.Tables.Add(q.Tables[BiaoZu[i]].Copy());
 			}
-			return dateset;
+			return jieguo;
 		}
 
 		
@@ -337,26 +337,26 @@ namespace Pritatia.FPMS.ShuJuKu
 		/// </summary>
 		public DataSet HuoDeDataSet(string Sql,string Biao)
 		{
-			DataSet DataSet =null;
+			DataSet shujuji =null;
 			try
 			{
 				this.HuoDeLianJie();
-				DataSet=new DataSet();
-				SqlDataAdapter shujuqidaoqi =new SqlDataAdapter(Sql,shujukuLianJie);
+				shujuji=new DataSet();
+				SqlDataAdapter shipeiqi =new SqlDataAdapter(Sql,shujukuLianJie);
 				if(Biao==null)
 				{
-					shujuqidaoqi.Fill(DataSet);
+					shipeiqi.Fill(shujuji);
 				}
 				else
 				{
-					shujuqidaoqi.Fill(DataSet,Biao);
+					shipeiqi.Fill(shujuji,Biao);
 				}
 			}
 			finally
 			{
 				this.GuanBiLiangJie();
 			}
-			return DataSet;
+			return shujuji;
 		}
 
 		

@@ -305,7 +305,7 @@ namespace Pritatia.FPMS.Xiang.KongZhi
 		public DataSet HuoDeShuJu(string Jian, int Hang)															////获得数据
 		{
 			DataSet	ds				= null;
-			Hashtable Table			= new Hashtable();
+			Hashtable LieJian			= new Hashtable();
 			ds						= shujuGuanLi.HuoDeShuJu(Jian);												//需求
 			if(Hang < 0)
 				return null;
@@ -315,11 +315,11 @@ namespace Pritatia.FPMS.Xiang.KongZhi
 			DataRow		newrow		= newtable.NewRow();
 			for(int i=0;i<newtable.Columns.Count;i++)															//把列取出
 			{
-				Table.Add(newtable.Columns[i].ColumnName, "");
+				LieJian.Add(newtable.Columns[i].ColumnName, "");
 			}
 			for(int i=0;i<dt.Columns.Count;i++)
 			{
-				if(Table.ContainsKey(dt.Columns[i].ColumnName))
+				if(LieJian.ContainsKey(dt.Columns[i].ColumnName))
 				{
 					if(!dr.IsNull(dt.Columns[i].ColumnName))
 					{

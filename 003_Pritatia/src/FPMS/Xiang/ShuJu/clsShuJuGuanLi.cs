@@ -263,7 +263,7 @@ namespace Pritatia.FPMS.Xiang.ShuJu
         /// <returns></returns>
         public DataSet HuoDeShuJu(string ShuJuJian)
         {
-            DataSet ruiduixiang = null ;
+            DataSet jieguo = null ;
             lock(this)
             {
                 if(xiangShuJu.ContainsKey(ShuJuJian) == false)
@@ -279,10 +279,10 @@ namespace Pritatia.FPMS.Xiang.ShuJu
                     }
                 }
 
-                ruiduixiang = ienum.Value as DataSet ; 
+                jieguo = ienum.Value as DataSet ; 
 
             }
-            return ruiduixiang ;
+            return jieguo ;
         }
 
         public bool XuQiuBianHua()
@@ -312,35 +312,35 @@ namespace Pritatia.FPMS.Xiang.ShuJu
         /// <summary>
         /// 在数据集上添加需求
         /// </summary>
-        /// <param name="XinXuQiu">新需求</param>
+        /// <param name="xinXuQiu">新需求</param>
         public DataSet XuQiuTianJian(DataTable xinXuQiu)
         {
             //暂时不用，可以在断线后，添加需求
             lock(this)
             {
                 DataSet xuqiushuju = HuoDeShuJu(clsChangLiang.SHUJU_XUQIU);
-                DataSet XinXuQiu = null ;
+                DataSet xinXuQiuJiHe = null ;
 
                 if(xuqiushuju.Tables.Count < 1)
                 {
-                    XinXuQiu = new DataSet() ;
+                    xinXuQiuJiHe = new DataSet() ;
                     xinXuQiu.TableName = "XuQiu" ;
-                    XinXuQiu.Merge(xinXuQiu);
+                    xinXuQiuJiHe.Merge(xinXuQiu);
 
                     DataColumn bianhao = new DataColumn("BianHao");
                     bianhao.DefaultValue = "-1";
-                    XinXuQiu.Tables["XuQiu"].Columns.Add(bianhao);
+                    xinXuQiuJiHe.Tables["XuQiu"].Columns.Add(bianhao);
                 
                 }
                 else
                 {
-                    XinXuQiu = xuqiushuju ;
+                    xinXuQiuJiHe = xuqiushuju ;
 
                     string lieHuoBiaoJM = "";
                     Hashtable lieming = new Hashtable();
-                    for(int i=0; i < XinXuQiu.Tables["XuQiu"].Columns.Count; i++)
+                    for(int i=0; i < xinXuQiuJiHe.Tables["XuQiu"].Columns.Count; i++)
                     {
-                        lieming.Add(XinXuQiu.Tables["XuQiu"].Columns[i].ColumnName, "");
+                        lieming.Add(xinXuQiuJiHe.Tables["XuQiu"].Columns[i].ColumnName, "");
                     }
                     
                     //添加列
@@ -354,7 +354,7 @@ namespace Pritatia.FPMS.Xiang.ShuJu
                             lie.ColumnName = lieHuoBiaoJM ;
                             lie.AllowDBNull = true ;
 				        
-                            XinXuQiu.Tables["XuQiu"].Columns.Add(lie);
+                            xinXuQiuJiHe.Tables["XuQiu"].Columns.Add(lie);
                         }
 
                     }
@@ -366,11 +366,11 @@ namespace Pritatia.FPMS.Xiang.ShuJu
                         lie.ColumnName = "BianHao" ;
                         lie.AllowDBNull = true ;
 				        
-                        XinXuQiu.Tables["XuQiu"].Columns.Add(lie);
+                        xinXuQiuJiHe.Tables["XuQiu"].Columns.Add(lie);
                     }
                     
                     //添加新数据
-                    DataRow newhang = XinXuQiu.Tables["XuQiu"].NewRow();
+                    DataRow newhang = xinXuQiuJiHe.Tables["XuQiu"].NewRow();
                     for(int i=0; i< xinXuQiu.Columns.Count; i++)
                     {
                         lieHuoBiaoJM = xinXuQiu.Columns[i].ColumnName ;
@@ -384,17 +384,17 @@ namespace Pritatia.FPMS.Xiang.ShuJu
                         
                     }
                     newhang["BianHao"] = "-1";
-                    XinXuQiu.Tables["XuQiu"].Rows.Add(newhang);
+                    xinXuQiuJiHe.Tables["XuQiu"].Rows.Add(newhang);
 
                     
                 }
 
                 xiangShuJu.Remove(clsChangLiang.SHUJU_XUQIU);
-                xiangShuJu.Add(clsChangLiang.SHUJU_XUQIU, XinXuQiu);
+                xiangShuJu.Add(clsChangLiang.SHUJU_XUQIU, xinXuQiuJiHe);
 
                 CunRuShuJu();
 
-                return XinXuQiu ;
+                return xinXuQiuJiHe ;
 
             }
         }

@@ -57,8 +57,8 @@ namespace Pritatia.FPMS.Web.XianFuWu
 		private void BaoCunShuJu(DataSet caijishuju)
 		{
 
-			string bianhao="";
-			string shuzhi="";
+			string yuju="";
+			string charuyuju="";
 			string zengjiasql="";
 			string jgsql="";
 			string lieming="";
@@ -70,22 +70,22 @@ namespace Pritatia.FPMS.Web.XianFuWu
 
 
 
-			bianhao="select Top 1 * from Biao_XuQiu";
+			yuju="select Top 1 * from Biao_XuQiu";
 
-			DataSet lieMingJiHe=this.shujuKu.HuoDeDataSet(bianhao);
+			DataSet lieMingJiHe=this.shujuKu.HuoDeDataSet(yuju);
 
 			if(caijishuju.Tables["ShuJu"].Rows.Count==0)
 			{
 				return;
 			}
-			bianhao="";
+			yuju="";
 
 			for(int i =0;i<caijishuju.Tables["ShuJu"].Rows.Count;i++)
 			{
 				
 				
 				
-				shuzhi="INSERT INTO Biao_XuQiu(";
+				charuyuju="INSERT INTO Biao_XuQiu(";
 
 				zhi=" VALUES (";
 
@@ -114,7 +114,7 @@ namespace Pritatia.FPMS.Web.XianFuWu
 
 					if(j==0)
 					{
-						shuzhi=shuzhi+"["+lieming.Replace("]","]]")+"]";
+						charuyuju=charuyuju+"["+lieming.Replace("]","]]")+"]";
 						if(shuju=="null")
 						{
 							zhi=zhi+"null";
@@ -126,7 +126,7 @@ namespace Pritatia.FPMS.Web.XianFuWu
 					}
 					else
 					{
-						shuzhi=shuzhi+",["+lieming.Replace("]","]]")+"]";
+						charuyuju=charuyuju+",["+lieming.Replace("]","]]")+"]";
 						
 						if(shuju=="null")
 						{
@@ -139,9 +139,9 @@ namespace Pritatia.FPMS.Web.XianFuWu
 					}
 				}
 				
-				shuzhi=shuzhi+")";
+				charuyuju=charuyuju+")";
 				zhi=zhi+");  ";
-				bianhao=bianhao+shuzhi+zhi;
+				yuju=yuju+charuyuju+zhi;
 
 			}
 
@@ -160,7 +160,7 @@ namespace Pritatia.FPMS.Web.XianFuWu
 			{
 				s.Add(jgsql);
 			} 
-			s.Add(bianhao);
+			s.Add(yuju);
 				
 			shujuKu.ZhiXingGengXin(s,true);
 		}
@@ -173,18 +173,18 @@ namespace Pritatia.FPMS.Web.XianFuWu
 
 			string temStr="";
 			
-			Hashtable hashCaiJi=new Hashtable();
+			Hashtable hashBiaoLie=new Hashtable();
 
 			for(int j=0;j<lieMingJiHe.Tables[0].Columns.Count;j++)
 			{
-				hashCaiJi.Add(lieMingJiHe.Tables[0].Columns[j].ColumnName,"");
+				hashBiaoLie.Add(lieMingJiHe.Tables[0].Columns[j].ColumnName,"");
 			}
 
 
 			for(int i=0;i<caijishuju.Tables["ShuJu"].Columns.Count;i++)
 			{
 				temStr=caijishuju.Tables["ShuJu"].Columns[i].ColumnName;
-				if(!hashCaiJi.ContainsKey(temStr))
+				if(!hashBiaoLie.ContainsKey(temStr))
 				{
 					if(newSql=="")
 					{
@@ -209,30 +209,30 @@ namespace Pritatia.FPMS.Web.XianFuWu
 
 			string newSql=""; 
 
-			Hashtable hashCaiJi=new Hashtable();
+			Hashtable hashBiaoLie=new Hashtable();
 			
-			Hashtable hashLieming=new Hashtable();
+			Hashtable hashCaiJiLie=new Hashtable();
 
 			for(int j=0;j<lieMingJiHe.Tables[0].Columns.Count;j++)
 			{
-				hashCaiJi.Add(lieMingJiHe.Tables[0].Columns[j].ColumnName,"");
+				hashBiaoLie.Add(lieMingJiHe.Tables[0].Columns[j].ColumnName,"");
 			}
 
 			for(int i=0;i<caijishuju.Tables["ShuJu"].Columns.Count;i++)
 			{
 				
-				hashLieming.Add(caijishuju.Tables["ShuJu"].Columns[i].ColumnName,"");
+				hashCaiJiLie.Add(caijishuju.Tables["ShuJu"].Columns[i].ColumnName,"");
 				
 			}
 
 
-			foreach(string key in hashCaiJi.Keys)
+			foreach(string key in hashBiaoLie.Keys)
 			{
 				if(key=="BianHao")
 				{
 					continue;
 				}
-				if(!hashLieming.ContainsKey(key ))
+				if(!hashCaiJiLie.ContainsKey(key ))
 				{
 					if(newSql=="")
 					{
