@@ -285,19 +285,19 @@ namespace Pritatia.FPMS.Tests
 		}
 
 		[Fact]
-		public void XuQiuTianJian_DiYiTiaoXuQiuYeShiBianHaoFuYi()
+		public void XuQiuTianJia_DiYiTiaoXuQiuYeShiBianHaoFuYi()
 		{
 			clsShuJuGuanLi guanLi = KongDeShuJuGuanLi();
 			DataTable xin = new DataTable("ShuJu");
 			xin.Columns.Add("TiChuRen");
 			xin.Rows.Add(new object[] { "首条" });
-			DataTable xuQiu = guanLi.XuQiuTianJian(xin).Tables["XuQiu"];
+			DataTable xuQiu = guanLi.XuQiuTianJia(xin).Tables["XuQiu"];
 			Assert.Equal("-1", xuQiu.Rows[0]["BianHao"]);
 
 			DataTable erTiao = new DataTable("ShuJu");
 			erTiao.Columns.Add("TiChuRen");
 			erTiao.Rows.Add(new object[] { "二条" });
-			xuQiu = guanLi.XuQiuTianJian(erTiao).Tables["XuQiu"];
+			xuQiu = guanLi.XuQiuTianJia(erTiao).Tables["XuQiu"];
 			Assert.Equal(2, xuQiu.Rows.Count);
 			Assert.Equal("-1", xuQiu.Rows[1]["BianHao"]);
 		}

@@ -50,15 +50,15 @@ namespace Pritatia.Tool
 		/// 对指定时间进行增加计算
 		/// </summary>
 		/// <param name="RiQi">指定时间</param>
-		/// <param name="JiSuLeiXing">计算类型如：Nian、Yue</param>
+		/// <param name="JiSuanLeiXing">计算类型如：Nian、Yue</param>
 		/// <param name="JiSuanZhi">增加值</param>
 		/// <returns>计算后的时间</returns>
-		public static string RiQiJiSuaZengJia(string RiQi,string JiSuLeiXing,int JiSuanZhi)
+		public static string RiQiJiSuanZengJia(string RiQi,string JiSuanLeiXing,int JiSuanZhi)
 		{
 			try 
 			{
 				DateTime ShiJian = System.DateTime.Parse(RiQi);
-				switch (JiSuLeiXing) 
+				switch (JiSuanLeiXing) 
 				{
 					case RiQiJiSuanNian : ShiJian = ShiJian.AddYears(JiSuanZhi);
 						break;

@@ -64,16 +64,16 @@ namespace Pritatia.Tool
         /// 日期计数
         /// </summary>
         /// <param name="RiQi">年月日，时分秒</param>
-        /// <param name="JiSuLeiXing">年月日，时分秒，见常量定义</param>
+        /// <param name="JiSuanLeiXing">年月日，时分秒，见常量定义</param>
         /// <param name="JiSuanZhi">计数值</param>
         /// <returns>结果字符串</returns>
-        public static string RiQiJiSuaZengJia(string RiQi, string JiSuLeiXing, int JiSuanZhi)
+        public static string RiQiJiSuanZengJia(string RiQi, string JiSuanLeiXing, int JiSuanZhi)
         {
             try
             {
                 DateTime riqi = DateTime.Parse(RiQi);
 
-                switch(JiSuLeiXing)
+                switch(JiSuanLeiXing)
                 {
                     case RiQiJiSuanNian:
                         riqi = riqi.AddYears(JiSuanZhi);

@@ -51,7 +51,7 @@ namespace Pritatia.FPMS.ShuJuKu
 				throw;
 			}
 		}
-		private void GuanBiLiangJie() 
+		private void GuanBiLianJie() 
 		{
 			try 
 			{
@@ -118,7 +118,7 @@ namespace Pritatia.FPMS.ShuJuKu
 			}
 			finally 
 			{
-				GuanBiLiangJie();
+				GuanBiLianJie();
 			}
 		}
 
@@ -181,7 +181,7 @@ namespace Pritatia.FPMS.ShuJuKu
 			}
 			finally 
 			{
-				this.GuanBiLiangJie();
+				this.GuanBiLianJie();
 			}
 			return jieGuo;
 		}
@@ -253,7 +253,7 @@ namespace Pritatia.FPMS.ShuJuKu
 			}
 			finally 
 			{
-				GuanBiLiangJie();
+				GuanBiLianJie();
 			}
 
 			return shuJuJi;

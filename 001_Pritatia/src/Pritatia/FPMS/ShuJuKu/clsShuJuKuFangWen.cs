@@ -106,7 +106,7 @@ namespace Pritatia.FPMS.ShuJuKu
 		/// <summary>
 		/// 关闭与数据库的链接
 		/// </summary>
-		private void GuanBiLiangJie()
+		private void GuanBiLianJie()
 		{
 			try
 			{
@@ -180,7 +180,7 @@ namespace Pritatia.FPMS.ShuJuKu
 			}
 			finally
 			{
-				this.GuanBiLiangJie();
+				this.GuanBiLianJie();
 			}
 
 		}
@@ -265,7 +265,7 @@ namespace Pritatia.FPMS.ShuJuKu
 			}
 			finally
 			{
-				this.GuanBiLiangJie();
+				this.GuanBiLianJie();
 			}
 			return jieguo;
 
@@ -354,7 +354,7 @@ namespace Pritatia.FPMS.ShuJuKu
 			}
 			finally
 			{
-				this.GuanBiLiangJie();
+				this.GuanBiLianJie();
 			}
 			return shujuji;
 		}

@@ -90,17 +90,17 @@ namespace Pritatia.FPMS.Tool
 		/// 对日期的数值进行加，减操作，返回修改后的日期
 		/// </summary>
 		/// <param name="RiQi">日期</param>
-		/// <param name="JiSuLeiXing">计算类型</param>
+		/// <param name="JiSuanLeiXing">计算类型</param>
 		/// <param name="JiSuanZhi">这个计算的数值</param>
 		/// <returns></returns>
-		public static string RiQiJiSuaZengJia(string RiQi, string JiSuLeiXing, int JiSuanZhi)
+		public static string RiQiJiSuanZengJia(string RiQi, string JiSuanLeiXing, int JiSuanZhi)
 		{
 			try
 			{
 				DateTime d=DateTime.Parse(RiQi);
 
 
-				switch (JiSuLeiXing)
+				switch (JiSuanLeiXing)
 				{
 					case RiQiJiSuanNian:
 						d=d.AddYears(JiSuanZhi);

@@ -17,15 +17,15 @@ namespace Pritatia.FPMS.Xian.ShiTu
 		private System.Windows.Forms.TabPage TABP_Zong_XuQiuFanKui;
 		private System.Windows.Forms.TabPage TABP_Zong_JiBenShuJu_XinXiDianWeiHu;
 		private System.Windows.Forms.TabPage TABP_Zong_PeiZhiXinXiWeiHu;
-		private System.Windows.Forms.Button BT_ShuanXin;
+		private System.Windows.Forms.Button BT_ShuaXin;
 		private System.Windows.Forms.Button BT_XuQiuFanKui;
 		private System.Windows.Forms.GroupBox GB_JieGuo;
 		private System.Windows.Forms.DataGrid DG_XuQiu;
-		private System.Windows.Forms.GroupBox GB_XinXinDian;
+		private System.Windows.Forms.GroupBox GB_XinXiDian;
 		private System.Windows.Forms.GroupBox GB_XuQiuDaiMaFenLei;
 		private System.Windows.Forms.Button BT_XinXinXiDian;
 		private System.Windows.Forms.Button BT_XinXuQiuDaiMa;
-		private System.Windows.Forms.DataGridTableStyle DGTS_XiuQiu;
+		private System.Windows.Forms.DataGridTableStyle DGTS_XuQiu;
 		private System.Windows.Forms.DataGridTextBoxColumn DGTSTB_CaiJiShiJian;
 		private System.Windows.Forms.DataGridTextBoxColumn DGTSTB_TiChuRen;
 		private System.Windows.Forms.DataGridTextBoxColumn DGTSTB_YuFuBianMa;
@@ -34,7 +34,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 		private System.Windows.Forms.DataGridTextBoxColumn DGTSTB_DaFuShiJian;
 		private System.Windows.Forms.DataGridTextBoxColumn DGTSTB_XinXiDianBianHao;
 		private System.Windows.Forms.DataGridTextBoxColumn DGTSTB_XuQiuManYiDu;
-		private System.Windows.Forms.DataGrid DG_XinXinDian;
+		private System.Windows.Forms.DataGrid DG_XinXiDian;
 		private System.Windows.Forms.DataGrid DG_XuQiuLeiBieFenLei;
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.DataGrid DG_PeiZhi;
@@ -68,7 +68,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 		private System.Windows.Forms.MenuItem MMI_TuiChu;
 		private System.Windows.Forms.MenuItem menuItem6;
 		private System.Windows.Forms.MenuItem MMI_BangZhu;
-		private System.Windows.Forms.MenuItem MMI_GuangYu;
+		private System.Windows.Forms.MenuItem MMI_GuanYu;
 		
 
 
@@ -95,7 +95,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			this.TABP_Zong_XuQiuFanKui = new System.Windows.Forms.TabPage();
 			this.GB_JieGuo = new System.Windows.Forms.GroupBox();
 			this.DG_XuQiu = new System.Windows.Forms.DataGrid();
-			this.DGTS_XiuQiu = new System.Windows.Forms.DataGridTableStyle();
+			this.DGTS_XuQiu = new System.Windows.Forms.DataGridTableStyle();
 			this.DGTSTB_CaiJiShiJian = new System.Windows.Forms.DataGridTextBoxColumn();
 			this.DGTSTB_TiChuRen = new System.Windows.Forms.DataGridTextBoxColumn();
 			this.DGTSTB_YuFuBianMa = new System.Windows.Forms.DataGridTextBoxColumn();
@@ -104,13 +104,13 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			this.DGTSTB_DaFuShiJian = new System.Windows.Forms.DataGridTextBoxColumn();
 			this.DGTSTB_XinXiDianBianHao = new System.Windows.Forms.DataGridTextBoxColumn();
 			this.DGTSTB_XuQiuManYiDu = new System.Windows.Forms.DataGridTextBoxColumn();
-			this.BT_ShuanXin = new System.Windows.Forms.Button();
+			this.BT_ShuaXin = new System.Windows.Forms.Button();
 			this.BT_XuQiuFanKui = new System.Windows.Forms.Button();
 			this.TABP_Zong_JiBenShuJu_XinXiDianWeiHu = new System.Windows.Forms.TabPage();
 			this.BT_XinXuQiuDaiMa = new System.Windows.Forms.Button();
 			this.BT_XinXinXiDian = new System.Windows.Forms.Button();
-			this.GB_XinXinDian = new System.Windows.Forms.GroupBox();
-			this.DG_XinXinDian = new System.Windows.Forms.DataGrid();
+			this.GB_XinXiDian = new System.Windows.Forms.GroupBox();
+			this.DG_XinXiDian = new System.Windows.Forms.DataGrid();
 			this.DGTS_XinXiDian = new System.Windows.Forms.DataGridTableStyle();
 			this.DGTSTB_BianHao = new System.Windows.Forms.DataGridTextBoxColumn();
 			this.DGTSTB_ShuoMing = new System.Windows.Forms.DataGridTextBoxColumn();
@@ -142,14 +142,14 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			this.MMI_TuiChu = new System.Windows.Forms.MenuItem();
 			this.menuItem6 = new System.Windows.Forms.MenuItem();
 			this.MMI_BangZhu = new System.Windows.Forms.MenuItem();
-			this.MMI_GuangYu = new System.Windows.Forms.MenuItem();
+			this.MMI_GuanYu = new System.Windows.Forms.MenuItem();
 			this.TABC_Zong.SuspendLayout();
 			this.TABP_Zong_XuQiuFanKui.SuspendLayout();
 			this.GB_JieGuo.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.DG_XuQiu)).BeginInit();
 			this.TABP_Zong_JiBenShuJu_XinXiDianWeiHu.SuspendLayout();
-			this.GB_XinXinDian.SuspendLayout();
-			((System.ComponentModel.ISupportInitialize)(this.DG_XinXinDian)).BeginInit();
+			this.GB_XinXiDian.SuspendLayout();
+			((System.ComponentModel.ISupportInitialize)(this.DG_XinXiDian)).BeginInit();
 			this.GB_XuQiuDaiMaFenLei.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.DG_XuQiuLeiBieFenLei)).BeginInit();
 			this.TABP_Zong_PeiZhiXinXiWeiHu.SuspendLayout();
@@ -170,7 +170,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			// TABP_Zong_XuQiuFanKui
 			// 
 			this.TABP_Zong_XuQiuFanKui.Controls.Add(this.GB_JieGuo);
-			this.TABP_Zong_XuQiuFanKui.Controls.Add(this.BT_ShuanXin);
+			this.TABP_Zong_XuQiuFanKui.Controls.Add(this.BT_ShuaXin);
 			this.TABP_Zong_XuQiuFanKui.Controls.Add(this.BT_XuQiuFanKui);
 			this.TABP_Zong_XuQiuFanKui.Location = new System.Drawing.Point(4, 21);
 			this.TABP_Zong_XuQiuFanKui.Name = "TABP_Zong_XuQiuFanKui";
@@ -197,13 +197,13 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			this.DG_XuQiu.Size = new System.Drawing.Size(592, 296);
 			this.DG_XuQiu.TabIndex = 0;
 			this.DG_XuQiu.TableStyles.AddRange(new System.Windows.Forms.DataGridTableStyle[] {
-																								 this.DGTS_XiuQiu});
+																								 this.DGTS_XuQiu});
 			this.DG_XuQiu.DoubleClick += new System.EventHandler(this.DG_XuQiu_DoubleClick);
 			// 
-			// DGTS_XiuQiu
+			// DGTS_XuQiu
 			// 
-			this.DGTS_XiuQiu.DataGrid = this.DG_XuQiu;
-			this.DGTS_XiuQiu.GridColumnStyles.AddRange(new System.Windows.Forms.DataGridColumnStyle[] {
+			this.DGTS_XuQiu.DataGrid = this.DG_XuQiu;
+			this.DGTS_XuQiu.GridColumnStyles.AddRange(new System.Windows.Forms.DataGridColumnStyle[] {
 																										  this.DGTSTB_CaiJiShiJian,
 																										  this.DGTSTB_TiChuRen,
 																										  this.DGTSTB_YuFuBianMa,
@@ -212,9 +212,9 @@ namespace Pritatia.FPMS.Xian.ShiTu
 																										  this.DGTSTB_DaFuShiJian,
 																										  this.DGTSTB_XinXiDianBianHao,
 																										  this.DGTSTB_XuQiuManYiDu});
-			this.DGTS_XiuQiu.HeaderForeColor = System.Drawing.SystemColors.ControlText;
-			this.DGTS_XiuQiu.MappingName = "XuQiu";
-			this.DGTS_XiuQiu.ReadOnly = true;
+			this.DGTS_XuQiu.HeaderForeColor = System.Drawing.SystemColors.ControlText;
+			this.DGTS_XuQiu.MappingName = "XuQiu";
+			this.DGTS_XuQiu.ReadOnly = true;
 			// 
 			// DGTSTB_CaiJiShiJian
 			// 
@@ -288,13 +288,13 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			this.DGTSTB_XuQiuManYiDu.NullText = "";
 			this.DGTSTB_XuQiuManYiDu.Width = 75;
 			// 
-			// BT_ShuanXin
+			// BT_ShuaXin
 			// 
-			this.BT_ShuanXin.Location = new System.Drawing.Point(16, 8);
-			this.BT_ShuanXin.Name = "BT_ShuanXin";
-			this.BT_ShuanXin.TabIndex = 20;
-			this.BT_ShuanXin.Text = "刷新";
-			this.BT_ShuanXin.Click += new System.EventHandler(this.BT_ShuanXin_Click);
+			this.BT_ShuaXin.Location = new System.Drawing.Point(16, 8);
+			this.BT_ShuaXin.Name = "BT_ShuaXin";
+			this.BT_ShuaXin.TabIndex = 20;
+			this.BT_ShuaXin.Text = "刷新";
+			this.BT_ShuaXin.Click += new System.EventHandler(this.BT_ShuaXin_Click);
 			// 
 			// BT_XuQiuFanKui
 			// 
@@ -308,7 +308,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			// 
 			this.TABP_Zong_JiBenShuJu_XinXiDianWeiHu.Controls.Add(this.BT_XinXuQiuDaiMa);
 			this.TABP_Zong_JiBenShuJu_XinXiDianWeiHu.Controls.Add(this.BT_XinXinXiDian);
-			this.TABP_Zong_JiBenShuJu_XinXiDianWeiHu.Controls.Add(this.GB_XinXinDian);
+			this.TABP_Zong_JiBenShuJu_XinXiDianWeiHu.Controls.Add(this.GB_XinXiDian);
 			this.TABP_Zong_JiBenShuJu_XinXiDianWeiHu.Controls.Add(this.GB_XuQiuDaiMaFenLei);
 			this.TABP_Zong_JiBenShuJu_XinXiDianWeiHu.Location = new System.Drawing.Point(4, 21);
 			this.TABP_Zong_JiBenShuJu_XinXiDianWeiHu.Name = "TABP_Zong_JiBenShuJu_XinXiDianWeiHu";
@@ -334,32 +334,32 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			this.BT_XinXinXiDian.Text = "添加信息点";
 			this.BT_XinXinXiDian.Click += new System.EventHandler(this.BT_XinXinXiDian_Click);
 			// 
-			// GB_XinXinDian
+			// GB_XinXiDian
 			// 
-			this.GB_XinXinDian.Controls.Add(this.DG_XinXinDian);
-			this.GB_XinXinDian.Controls.Add(this.BT_XiuGaiXinXiDian);
-			this.GB_XinXinDian.Location = new System.Drawing.Point(8, 8);
-			this.GB_XinXinDian.Name = "GB_XinXinDian";
-			this.GB_XinXinDian.Size = new System.Drawing.Size(616, 168);
-			this.GB_XinXinDian.TabIndex = 0;
-			this.GB_XinXinDian.TabStop = false;
+			this.GB_XinXiDian.Controls.Add(this.DG_XinXiDian);
+			this.GB_XinXiDian.Controls.Add(this.BT_XiuGaiXinXiDian);
+			this.GB_XinXiDian.Location = new System.Drawing.Point(8, 8);
+			this.GB_XinXiDian.Name = "GB_XinXiDian";
+			this.GB_XinXiDian.Size = new System.Drawing.Size(616, 168);
+			this.GB_XinXiDian.TabIndex = 0;
+			this.GB_XinXiDian.TabStop = false;
 			// 
-			// DG_XinXinDian
+			// DG_XinXiDian
 			// 
-			this.DG_XinXinDian.CaptionVisible = false;
-			this.DG_XinXinDian.DataMember = "";
-			this.DG_XinXinDian.HeaderForeColor = System.Drawing.SystemColors.ControlText;
-			this.DG_XinXinDian.Location = new System.Drawing.Point(8, 16);
-			this.DG_XinXinDian.Name = "DG_XinXinDian";
-			this.DG_XinXinDian.Size = new System.Drawing.Size(592, 112);
-			this.DG_XinXinDian.TabIndex = 0;
-			this.DG_XinXinDian.TableStyles.AddRange(new System.Windows.Forms.DataGridTableStyle[] {
+			this.DG_XinXiDian.CaptionVisible = false;
+			this.DG_XinXiDian.DataMember = "";
+			this.DG_XinXiDian.HeaderForeColor = System.Drawing.SystemColors.ControlText;
+			this.DG_XinXiDian.Location = new System.Drawing.Point(8, 16);
+			this.DG_XinXiDian.Name = "DG_XinXiDian";
+			this.DG_XinXiDian.Size = new System.Drawing.Size(592, 112);
+			this.DG_XinXiDian.TabIndex = 0;
+			this.DG_XinXiDian.TableStyles.AddRange(new System.Windows.Forms.DataGridTableStyle[] {
 																									  this.DGTS_XinXiDian});
-			this.DG_XinXinDian.DoubleClick += new System.EventHandler(this.DG_XinXinDian_DoubleClick);
+			this.DG_XinXiDian.DoubleClick += new System.EventHandler(this.DG_XinXiDian_DoubleClick);
 			// 
 			// DGTS_XinXiDian
 			// 
-			this.DGTS_XinXiDian.DataGrid = this.DG_XinXinDian;
+			this.DGTS_XinXiDian.DataGrid = this.DG_XinXiDian;
 			this.DGTS_XinXiDian.GridColumnStyles.AddRange(new System.Windows.Forms.DataGridColumnStyle[] {
 																											 this.DGTSTB_BianHao,
 																											 this.DGTSTB_ShuoMing});
@@ -615,7 +615,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			this.menuItem6.Index = 1;
 			this.menuItem6.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 																					  this.MMI_BangZhu,
-																					  this.MMI_GuangYu});
+																					  this.MMI_GuanYu});
 			this.menuItem6.Text = "帮助(&H)";
 			// 
 			// MMI_BangZhu
@@ -623,11 +623,11 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			this.MMI_BangZhu.Index = 0;
 			this.MMI_BangZhu.Text = "帮助";
 			// 
-			// MMI_GuangYu
+			// MMI_GuanYu
 			// 
-			this.MMI_GuangYu.Index = 1;
-			this.MMI_GuangYu.Text = "关于";
-			this.MMI_GuangYu.Click += new System.EventHandler(this.MMI_GuangYu_Click);
+			this.MMI_GuanYu.Index = 1;
+			this.MMI_GuanYu.Text = "关于";
+			this.MMI_GuanYu.Click += new System.EventHandler(this.MMI_GuanYu_Click);
 			// 
 			// XianForm
 			// 
@@ -644,8 +644,8 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			this.GB_JieGuo.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.DG_XuQiu)).EndInit();
 			this.TABP_Zong_JiBenShuJu_XinXiDianWeiHu.ResumeLayout(false);
-			this.GB_XinXinDian.ResumeLayout(false);
-			((System.ComponentModel.ISupportInitialize)(this.DG_XinXinDian)).EndInit();
+			this.GB_XinXiDian.ResumeLayout(false);
+			((System.ComponentModel.ISupportInitialize)(this.DG_XinXiDian)).EndInit();
 			this.GB_XuQiuDaiMaFenLei.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.DG_XuQiuLeiBieFenLei)).EndInit();
 			this.TABP_Zong_PeiZhiXinXiWeiHu.ResumeLayout(false);
@@ -668,7 +668,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 		{
 		}
 
-		private void BT_ShuanXin_Click(object sender, System.EventArgs e)
+		private void BT_ShuaXin_Click(object sender, System.EventArgs e)
 		{
 			jiemianKongZhi.GengXinXuQiu();
 		}
@@ -699,7 +699,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 					DG_XuQiu.Refresh();
 					break;
 				case clsChangLiang.SHUJU_JIBENSHUJU_XINXIDIAN:
-					DG_XinXinDian.DataSource = dv;
+					DG_XinXiDian.DataSource = dv;
 					DG_XuQiu.Refresh();
 					break;
 				case clsChangLiang.SHUJU_JIBENSHUJU_XUQIUFENLEI:
@@ -724,8 +724,8 @@ namespace Pritatia.FPMS.Xian.ShiTu
 						DG_XuQiu.DataMember = ShuJu.Tables[0].TableName;
 						break;
 					case clsChangLiang.SHUJU_JIBENSHUJU_XINXIDIAN:
-						DG_XinXinDian.DataSource = ShuJu;
-						DG_XinXinDian.DataMember = ShuJu.Tables[0].TableName;
+						DG_XinXiDian.DataSource = ShuJu;
+						DG_XinXiDian.DataMember = ShuJu.Tables[0].TableName;
 						break;
 					case clsChangLiang.SHUJU_JIBENSHUJU_XUQIUFENLEI:
 						DG_XuQiuLeiBieFenLei.DataSource = ShuJu;
@@ -739,7 +739,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			}
 		}
 
-		private void DG_XinXinDian_DoubleClick(object sender, System.EventArgs e)
+		private void DG_XinXiDian_DoubleClick(object sender, System.EventArgs e)
 		{
 			BT_XiuGaiXinXiDian_Click(sender, e);
 		}
@@ -755,7 +755,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 
 		private void BT_XiuGaiXinXiDian_Click(object sender, System.EventArgs e)
 		{
-			int hanghao = DG_XinXinDian.CurrentRowIndex;
+			int hanghao = DG_XinXiDian.CurrentRowIndex;
 			XinXiDianWeiHuForm ff = null;
 
 			if(hanghao >= 0)
@@ -892,7 +892,7 @@ namespace Pritatia.FPMS.Xian.ShiTu
 			jiemianKongZhi.DingShiShuaXin();
 		}
 
-		private void MMI_GuangYu_Click(object sender, System.EventArgs e)
+		private void MMI_GuanYu_Click(object sender, System.EventArgs e)
 		{
 			GuanYuForm guanyu = new GuanYuForm();
 			guanyu.ShowDialog();

@@ -121,7 +121,7 @@ namespace Pritatia.FPMS.Xiang.KongZhi
 
 		private void ChengXuWenJianKeYiYunXing(object sender, UpdaterActionEventArgs e)								/////文件已经下载完成
 		{
-			if((bool)jieMian.Invoke(new YunXingXunWenDelegate(jieMian.YunXinChengXu), new object[]{e}))
+			if((bool)jieMian.Invoke(new YunXingXunWenDelegate(jieMian.YunXingChengXu), new object[]{e}))
 				this.YunXingXinChengXu(e.ServerInformation);
 		}
 
@@ -220,7 +220,7 @@ namespace Pritatia.FPMS.Xiang.KongZhi
 			}
 		}
 
-		public void YunXin()
+		public void YunXing()
 		{
 			try
 			{
@@ -263,7 +263,7 @@ namespace Pritatia.FPMS.Xiang.KongZhi
 			yewuDaiBiao.XuQiuTiJiao(XuQiu);																			//提交需求
 			try
 			{
-				DataSet	ds				= shujuGuanLi.XuQiuTianJian(XuQiu.Tables["ShuJu"]);							//更新需求集合
+				DataSet	ds				= shujuGuanLi.XuQiuTianJia(XuQiu.Tables["ShuJu"]);							//更新需求集合
 				jieMian.GengXinXuQiu(ds);
 			}
 			catch(Exception ex)

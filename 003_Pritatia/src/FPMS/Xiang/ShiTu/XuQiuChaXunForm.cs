@@ -17,7 +17,7 @@ namespace Pritatia.FPMS.Xiang.ShiTu
 		private System.Windows.Forms.Button BT_XuQiuLuRu;
 		private System.Windows.Forms.GroupBox GB_JieGuo;
 		private System.Windows.Forms.DataGrid DG_XuQiu;
-		private System.Windows.Forms.DataGridTableStyle DGTS_XiuQiu;
+		private System.Windows.Forms.DataGridTableStyle DGTS_XuQiu;
 		private System.Windows.Forms.DataGridTextBoxColumn DGTSTB_CaiJiShiJian;
 		private System.Windows.Forms.DataGridTextBoxColumn DGTSTB_TiChuRen;
 		private System.Windows.Forms.DataGridTextBoxColumn DGTSTB_YuFuBianMa;
@@ -44,7 +44,7 @@ namespace Pritatia.FPMS.Xiang.ShiTu
 		private Pritatia.FPMS.Xiang.KongZhi.clsXuQiuChaXunKongZhi jiemianKongZhi=null;
 		//设置缓存信息
 		DataSet xuqiuChaXun=null;
-		private System.Windows.Forms.Button BT_ShuanXin;
+		private System.Windows.Forms.Button BT_ShuaXin;
 		private System.Windows.Forms.MenuItem MMI_ShuaXin;
 		private System.Windows.Forms.Button BT_DiaoKan;
 		private System.Windows.Forms.Timer TM_ShuJuGengXin;
@@ -62,7 +62,7 @@ namespace Pritatia.FPMS.Xiang.ShiTu
 			try
 			{
 				jiemianKongZhi=new Pritatia.FPMS.Xiang.KongZhi.clsXuQiuChaXunKongZhi(this);
-				jiemianKongZhi.YunXin();
+				jiemianKongZhi.YunXing();
 			}
 			catch(Exception exc)
 			{
@@ -115,20 +115,20 @@ namespace Pritatia.FPMS.Xiang.ShiTu
 		{
 			if(shifouLianJie)
 			{
-				ShiZhiZhuangTai("网络已经接通！");
+				SheZhiZhuangTai("网络已经接通！");
 				MMI_LiXian.Enabled=true;
 				MMI_ShangXian.Enabled=false;
 			}
 			else
 			{
-				ShiZhiZhuangTai("网络已经断开！");
+				SheZhiZhuangTai("网络已经断开！");
 				MMI_LiXian.Enabled=false;
 				MMI_ShangXian.Enabled=true;
 			}
 			return ;
 		}	
 		//设置状态栏
-		public void ShiZhiZhuangTai(string Zhi)
+		public void SheZhiZhuangTai(string Zhi)
 		{
 			SB_ZhuangTai.Text=Zhi;
 			return ;
@@ -182,7 +182,7 @@ namespace Pritatia.FPMS.Xiang.ShiTu
 		#endregion
 
 		#region 按钮和菜单相关
-		private void BT_ShuanXin_Click(object sender, System.EventArgs e)
+		private void BT_ShuaXin_Click(object sender, System.EventArgs e)
 		{
 			jiemianKongZhi.ShuJuChaXun();
 		}
@@ -275,7 +275,7 @@ namespace Pritatia.FPMS.Xiang.ShiTu
 		}	
 			
 		//线程中调用显示运行询问
-		public bool YunXinChengXu(UpdaterActionEventArgs e)
+		public bool YunXingChengXu(UpdaterActionEventArgs e)
 		{
 			DialogResult sfyx=MessageBox.Show(this,"你是否现在就要运行最新的程序?","程序提示",MessageBoxButtons.YesNo);
 			if(sfyx==DialogResult.Yes)
@@ -326,7 +326,7 @@ namespace Pritatia.FPMS.Xiang.ShiTu
 			this.BT_XuQiuLuRu = new System.Windows.Forms.Button();
 			this.GB_JieGuo = new System.Windows.Forms.GroupBox();
 			this.DG_XuQiu = new System.Windows.Forms.DataGrid();
-			this.DGTS_XiuQiu = new System.Windows.Forms.DataGridTableStyle();
+			this.DGTS_XuQiu = new System.Windows.Forms.DataGridTableStyle();
 			this.DGTSTB_CaiJiShiJian = new System.Windows.Forms.DataGridTextBoxColumn();
 			this.DGTSTB_TiChuRen = new System.Windows.Forms.DataGridTextBoxColumn();
 			this.DGTSTB_YuFuBianMa = new System.Windows.Forms.DataGridTextBoxColumn();
@@ -349,7 +349,7 @@ namespace Pritatia.FPMS.Xiang.ShiTu
 			this.menuItem9 = new System.Windows.Forms.MenuItem();
 			this.MMI_GuanYu = new System.Windows.Forms.MenuItem();
 			this.SB_ZhuangTai = new System.Windows.Forms.StatusBar();
-			this.BT_ShuanXin = new System.Windows.Forms.Button();
+			this.BT_ShuaXin = new System.Windows.Forms.Button();
 			this.BT_DiaoKan = new System.Windows.Forms.Button();
 			this.TM_ShuJuGengXin = new System.Windows.Forms.Timer(this.components);
 			this.pictureBox1 = new System.Windows.Forms.PictureBox();
@@ -385,13 +385,13 @@ namespace Pritatia.FPMS.Xiang.ShiTu
 			this.DG_XuQiu.Size = new System.Drawing.Size(586, 284);
 			this.DG_XuQiu.TabIndex = 0;
 			this.DG_XuQiu.TableStyles.AddRange(new System.Windows.Forms.DataGridTableStyle[] {
-																								 this.DGTS_XiuQiu});
+																								 this.DGTS_XuQiu});
 			this.DG_XuQiu.DoubleClick += new System.EventHandler(this.DG_XuQiu_DoubleClick);
 			// 
-			// DGTS_XiuQiu
+			// DGTS_XuQiu
 			// 
-			this.DGTS_XiuQiu.DataGrid = this.DG_XuQiu;
-			this.DGTS_XiuQiu.GridColumnStyles.AddRange(new System.Windows.Forms.DataGridColumnStyle[] {
+			this.DGTS_XuQiu.DataGrid = this.DG_XuQiu;
+			this.DGTS_XuQiu.GridColumnStyles.AddRange(new System.Windows.Forms.DataGridColumnStyle[] {
 																										  this.DGTSTB_CaiJiShiJian,
 																										  this.DGTSTB_TiChuRen,
 																										  this.DGTSTB_YuFuBianMa,
@@ -400,8 +400,8 @@ namespace Pritatia.FPMS.Xiang.ShiTu
 																										  this.DGTSTB_DaFuShiJian,
 																										  this.DGTSTB_XinXiDianBianHao,
 																										  this.DGTSTB_XuQiuManYiDu});
-			this.DGTS_XiuQiu.HeaderForeColor = System.Drawing.SystemColors.ControlText;
-			this.DGTS_XiuQiu.MappingName = "XuQiu";
+			this.DGTS_XuQiu.HeaderForeColor = System.Drawing.SystemColors.ControlText;
+			this.DGTS_XuQiu.MappingName = "XuQiu";
 			// 
 			// DGTSTB_CaiJiShiJian
 			// 
@@ -569,13 +569,13 @@ namespace Pritatia.FPMS.Xiang.ShiTu
 			this.SB_ZhuangTai.TabIndex = 15;
 			this.SB_ZhuangTai.Text = "应用程序启动";
 			// 
-			// BT_ShuanXin
+			// BT_ShuaXin
 			// 
-			this.BT_ShuanXin.Location = new System.Drawing.Point(8, 16);
-			this.BT_ShuanXin.Name = "BT_ShuanXin";
-			this.BT_ShuanXin.TabIndex = 16;
-			this.BT_ShuanXin.Text = "刷新";
-			this.BT_ShuanXin.Click += new System.EventHandler(this.BT_ShuanXin_Click);
+			this.BT_ShuaXin.Location = new System.Drawing.Point(8, 16);
+			this.BT_ShuaXin.Name = "BT_ShuaXin";
+			this.BT_ShuaXin.TabIndex = 16;
+			this.BT_ShuaXin.Text = "刷新";
+			this.BT_ShuaXin.Click += new System.EventHandler(this.BT_ShuaXin_Click);
 			// 
 			// BT_DiaoKan
 			// 
@@ -608,7 +608,7 @@ namespace Pritatia.FPMS.Xiang.ShiTu
 			this.ClientSize = new System.Drawing.Size(608, 377);
 			this.Controls.Add(this.pictureBox1);
 			this.Controls.Add(this.BT_DiaoKan);
-			this.Controls.Add(this.BT_ShuanXin);
+			this.Controls.Add(this.BT_ShuaXin);
 			this.Controls.Add(this.SB_ZhuangTai);
 			this.Controls.Add(this.GB_JieGuo);
 			this.Controls.Add(this.BT_XuQiuLuRu);

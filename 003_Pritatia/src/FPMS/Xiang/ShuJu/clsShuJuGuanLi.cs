@@ -313,7 +313,7 @@ namespace Pritatia.FPMS.Xiang.ShuJu
         /// 在数据集上添加需求
         /// </summary>
         /// <param name="xinXuQiu">新需求</param>
-        public DataSet XuQiuTianJian(DataTable xinXuQiu)
+        public DataSet XuQiuTianJia(DataTable xinXuQiu)
         {
             //暂时不用，可以在断线后，添加需求
             lock(this)
