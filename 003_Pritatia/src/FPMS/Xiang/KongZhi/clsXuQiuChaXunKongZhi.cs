@@ -248,14 +248,7 @@ namespace Pritatia.FPMS.Xiang.KongZhi
 				this.TingZhiZuJianGengXin();
 				throw new Exception("数据更新线程停止错误！" + ex.Message);
 			}
-			try
-			{
-				this.TingZhiZuJianGengXin();
-			}
-			catch(Exception)
-			{
-				throw;
-			}
+			this.TingZhiZuJianGengXin();
 		}
 
 		public void XuQiuTiJiao(DataSet XuQiu)																		////需求提交
